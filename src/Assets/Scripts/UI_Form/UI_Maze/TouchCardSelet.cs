@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+namespace WELRINOR
+{
+    public class TouchCardSelet : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            this.gameObject.transform.localScale = new Vector3(2f, 2f, 2f);
+        }
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            this.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+        }
+        // Start is called before the first frame update
+        void Start()
+        {
+            this.gameObject.GetComponent<Button>().onClick.AddListener(ShowUIMaze_CardSelet);
+            this.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+            iTween.RotateFrom(this.gameObject, new Vector3(0f, 90f, 0f), 1f);
+        }
+
+        public void ShowUIMaze_CardSelet()
+        {
+            Game.C_UI.CloseUIForms("UISeletCards");
+            int CardCfgId = this.GetComponent<CardItem>().CardCfgId;
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate("6", CardCfgId));
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace WELRINOR
+{
+    public class AchieveShowItem : BaseUIItem
+    {
+        public Image CardImgae;
+        public Text Name;
+  
+        public AchieveShowItem()
+        {
+
+        }
+
+        public void C_ShowAchieveItem(int id)
+        {
+            Sprite Icon = Resources.Load<GameObject>("IconSprite/Card_" + Game.C_CfgData.DataCfg_Achieve[id].Icon).GetComponent<SpriteRenderer>().sprite;
+            CardImgae.sprite = Icon;
+            Game.C_Localization.BulitText(Name, Game.C_CfgData.DataCfg_Achieve[id].Name);
+        }
+
+    }
+}

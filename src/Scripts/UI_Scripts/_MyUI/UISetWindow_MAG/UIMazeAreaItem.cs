@@ -1,0 +1,22 @@
+using DG.Tweening;
+using Game;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace WELRINOR
+{
+    public class UIMazeAreaItem : BaseUIItem
+    {
+        public MazeTile areaItemMzaeTile;
+        public Transform finish;
+
+        private void Awake()
+        {
+            RigisterBtnEvent(p =>
+            {
+                C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("ClickArea", areaItemMzaeTile));
+            });
+        }
+    }
+    
+}
