@@ -384,14 +384,14 @@ namespace WELRINOR
                 _Sum += item;
             }
             _Score.Add(new ScoreData((int)Enum_Socre.MapAreaNum, _Sum));
-            _Score.Add(new ScoreData((int)Enum_Socre.BattleNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Battle]));
-            _Score.Add(new ScoreData((int)Enum_Socre.StoreNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Store]));
+            _Score.Add(new ScoreData((int)Enum_Socre.BattleNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Monster]));
+            _Score.Add(new ScoreData((int)Enum_Socre.StoreNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Shop]));
             _Score.Add(new ScoreData((int)Enum_Socre.EliteNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Elite]));
             _Score.Add(new ScoreData((int)Enum_Socre.HeroLevel, Game.C_PlayerData.Hero.heroSaveData.m_GameHeroLevel));
             _Score.Add(new ScoreData((int)Enum_Socre.HeroStealSum, Game.C_PlayerData.Hero.heroSaveData.m_SumGold));
             _Score.Add(new ScoreData((int)Enum_Socre.TreaSum, Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count));
             _Score.Add(new ScoreData((int)Enum_Socre.CardSum, Game.C_PlayerData.Desk.Dic_CardsDeskData.Count));
-            _Score.Add(new ScoreData((int)Enum_Socre.EventSum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Event]));
+            _Score.Add(new ScoreData((int)Enum_Socre.EventSum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Unknown]));
             int _HeroLevelEXP_1 = 0;
             int _GameLevel = 0;
             int _HeroId = Game.C_PlayerData.Hero.heroSaveData.m_HeroId;

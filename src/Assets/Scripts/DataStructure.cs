@@ -73,6 +73,7 @@ namespace WELRINOR
         Normal,
         Activate,
         Finish,
+        Disable,
     }
     [Serializable]
     public enum CityIsLandState

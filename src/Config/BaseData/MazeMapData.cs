@@ -2,16 +2,6 @@ using System.Collections.Generic;
 
 namespace WELRINOR
 {
-  public enum Enum_CountNumMzae
-  {
-  Monster_Num,
-  Elite_Num,
-  Boss_Num,
-  Maze_Evens_Num,
-  Maze_Cards_Num,
-  Maze_Treasure_Num
-  }
-
   [System.Serializable]
   public class MazeMapData
   {

@@ -38,6 +38,7 @@ namespace WELRINOR
                     Game.C_Scene.LoadScene(3);
                 }
             });
+            retGame = UnityHelps.FindTheChild(gameObject, "btn_Return");
             RigisterButtonObjectEvent("btn_Cards", p =>
             {
                 Game.C_UI.ShowUIForms("UIAllCardDesk");

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Unity.Entities;
 using DG.Tweening;
-using ElrovikComConfig;
 
 namespace WELRINOR
 {

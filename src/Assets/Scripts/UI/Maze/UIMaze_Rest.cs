@@ -1,5 +1,4 @@
-using Game;
-using FairyGUI;
+using static WELRINOR.Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-using Game;
+using static WELRINOR.Game;
 using UnityEngine;
 using UnityEngine.UI;
 

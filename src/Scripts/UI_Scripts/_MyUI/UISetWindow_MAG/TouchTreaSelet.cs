@@ -1,6 +1,5 @@
 using DG.Tweening;
-using Game;
-using Unity.Core;
+using static WELRINOR.Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using System;
 using DG.Tweening;
-using Game;
+using static WELRINOR.Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Game;
+using static WELRINOR.Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using Player;
+using UnityEngine;
+using WELRINOR;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Drives the game the player's way: scene 0, typed commands, the screen and the saves.</summary>
+    public sealed class Play : IDisposable
+    {
+        public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "welrinor-" + Guid.NewGuid().ToString("N"));
+
+        public Play(int gameMod = 1)
+        {
+            Directory.CreateDirectory(SaveDir);
+            WELRINOR.Game.GameMod = gameMod;
+            Restart();
+        }
+
+        /// <summary>Starts the game again on the same saves, as a new process would.</summary>
+        public void Restart()
+        {
+            Application.persistentDataPath = SaveDir;
+            Commands.Start();
+        }
+
+        public string Do(params string[] lines) => string.Concat(lines.Select(Commands.Run));
+        public string Show() => Commands.Show();
+        public bool Saved(string name) => File.Exists(Path.Combine(SaveDir, name + ".json"));
+        public string Save(string name) => File.ReadAllText(Path.Combine(SaveDir, name + ".json"));
+
+        public void Dispose()
+        {
+            WELRINOR.Game.GameMod = 1;
+            Assert.Empty(StandIn.Errors);
+            Directory.Delete(SaveDir, true);
+        }
+    }
+}
