@@ -46,7 +46,7 @@ namespace Player
                     return "";
                 case "type":
                     if (words.Length < 2) return "usage: type NAME TEXT\n";
-                    Text text = StandIn.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == words[1] && g.GetComponent<Text>() != null)?.GetComponent<Text>();
+                    Text text = StandIn.SceneObjects().Where(g => g.activeInHierarchy && g.name == words[1]).SelectMany(g => g.GetComponents<Text>()).FirstOrDefault();
                     if (text == null) return $"no text '{words[1]}'\n";
                     text.text = string.Join(" ", words.Skip(2));
                     return "";
@@ -117,8 +117,10 @@ namespace Player
             if (!g.activeInHierarchy) return;
             Transform parent = g.transform.parent;
             bool form = parent != null && parent.CompareTag(ConstPro.SYS_TAG_CANVAS);
-            Text text = g.GetComponent<Text>();
+            Text text = g.GetComponents<Text>().FirstOrDefault();
             string words = text != null && text.enabled && text.text.Length > 0 ? text.text.Replace("\n", " / ") : null;
+            Slider slider = g.GetComponents<Slider>().FirstOrDefault();
+            if (slider != null) words = slider.value.ToString("0.00", CultureInfo.InvariantCulture);
             bool click = Clickable(g), hover = Handlers<IPointerEnterHandler>(g).Count > 0, drag = Handlers<IDragHandler>(g).Count > 0;
             bool shown = form || click || words != null || hover || drag;
             if (shown)

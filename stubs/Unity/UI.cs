@@ -111,11 +111,16 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    /// <summary>Dragging sets the value from the pointer's x across the screen's width.</summary>
+    public class Slider : Selectable, IDragHandler
     {
         public float minValue = 0, maxValue = 1;
         float m_Value;
         public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, minValue, maxValue); }
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (IsInteractable()) value = minValue + (maxValue - minValue) * eventData.position.x / Screen.width;
+        }
     }
 
     public class Scrollbar : Selectable

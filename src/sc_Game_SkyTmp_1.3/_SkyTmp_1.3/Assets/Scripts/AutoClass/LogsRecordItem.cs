@@ -23,7 +23,7 @@ namespace WELRINOR
         public void C_ShowLogsItem(LogRecordData _logsData,bool show = true)
         {
             data = _logsData;
-
+            btnShow.GetComponent<Button>().onClick.AddListener(BtnShow);
             if (show)
             {
                 btnShow.gameObject.SetActive(true);
