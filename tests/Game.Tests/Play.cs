@@ -29,7 +29,13 @@ namespace Game.Tests
             Commands.Start();
         }
 
-        public string Do(params string[] lines) => string.Concat(lines.Select(Commands.Run));
+        /// <summary>Runs the commands; a command other than show that prints something has failed.</summary>
+        public string Do(params string[] lines) => string.Concat(lines.Select(line =>
+        {
+            string output = Commands.Run(line);
+            Assert.True(line == "show" || output.Length == 0, line + ": " + output);
+            return output;
+        }));
         public string Show() => Commands.Show();
         public bool Saved(string name) => File.Exists(Path.Combine(SaveDir, name + ".json"));
         public string Save(string name) => File.ReadAllText(Path.Combine(SaveDir, name + ".json"));

@@ -19,7 +19,7 @@ namespace WELRINOR
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.UI, delegate (KeyValuesUpdate p)
             {
 
-                if (p.Key == "CityIsLandIni")
+                if (p.Key == "CityIsLandIni" || p.Key == "ClickIsLand")
                 {
                     ClickIsLand();
                 }
