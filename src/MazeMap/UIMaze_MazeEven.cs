@@ -16,6 +16,10 @@ namespace WELRINOR
             CurrentUIType.UIForms_Type = UIFormType.Normal;
             CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
             CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucecy;
+            Btn_Selet_1.name = "Bnt_1";
+            Btn_Selet_2.name = "Bnt_2";
+            Btn_Selet_3.name = "Bnt_3";
+            Btn_Selet_4.name = "Bnt_4";
             RigisterButtonObjectEvent("Bnt_1", p =>
             {
                 Cfg_MazeEven cfg = Game.C_CfgData.DataCfg_MazeEven[MazeEvenId];

@@ -51,7 +51,7 @@ namespace Player
                     text.text = string.Join(" ", words.Skip(2));
                     return "";
                 case "click":
-                    return Send<IPointerClickHandler>(words, 1, h => h.OnPointerClick(pointer));
+                    return Send<IPointerClickHandler>(words, 1, h => { if (Hit((Component)(object)h)) h.OnPointerClick(pointer); });
                 case "enter":
                     return Send<IPointerEnterHandler>(words, 1, h => h.OnPointerEnter(pointer));
                 case "exit":
@@ -111,6 +111,12 @@ namespace Player
         }
 
         static bool Clickable(GameObject g) => Handlers<IPointerClickHandler>(g).Count > 0;
+        /// <summary>A pointer reaches an object with no graphics (a placeholder's), or one with an enabled raycast target.</summary>
+        static bool Hit(Component c)
+        {
+            Graphic[] graphics = c.GetComponents<Graphic>();
+            return graphics.Length == 0 || graphics.Any(x => x.enabled && x.raycastTarget);
+        }
 
         static void Print(GameObject g, int depth, StringBuilder sb, Dictionary<string, int> seen, Dictionary<string, int> total)
         {
@@ -129,8 +135,9 @@ namespace Player
                 if (click)
                 {
                     seen[g.name] = seen.TryGetValue(g.name, out int k) ? k + 1 : 1;
-                    bool off = g.GetComponents<Selectable>().All(s => !s.interactable);
-                    name = "[" + g.name + (total[g.name] > 1 ? " " + seen[g.name] : "") + (off ? " (off)" : "") + "]";
+                    bool off = g.GetComponents<Selectable>().All(s => !s.interactable) || !Hit(g.transform);
+                    string icon = g.GetComponents<Image>().Select(i => i.sprite?.name).FirstOrDefault(n => !string.IsNullOrEmpty(n));
+                    name = "[" + g.name + (total[g.name] > 1 ? " " + seen[g.name] : "") + (icon != null ? " " + icon : "") + (off ? " (off)" : "") + "]";
                 }
                 sb.Append(new string(' ', depth * 2)).Append(name);
                 if (hover) sb.Append(" <hover>");

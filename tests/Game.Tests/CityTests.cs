@@ -70,8 +70,7 @@ namespace Game.Tests
             Assert.Contains("[btn_Start]", play.Show());
         }
 
-        static int[] Cards<T>() where T : Component =>
-            StandIn.SceneObjects().Where(g => g.activeInHierarchy && g.GetComponents<T>().Any()).Select(g => g.GetComponent<CardItem>().CardCfgId).ToArray();
+        static int[] Cards<T>() where T : Component => Play.Find<T>().Select(t => t.GetComponent<CardItem>().CardCfgId).ToArray();
 
         [Fact]
         public void ABossTreasureIsChosenAfterTheFirstIsland()

@@ -40,6 +40,9 @@ namespace Game.Tests
         public bool Saved(string name) => File.Exists(Path.Combine(SaveDir, name + ".json"));
         public string Save(string name) => File.ReadAllText(Path.Combine(SaveDir, name + ".json"));
 
+        /// <summary>The active components of that type in the scene, in hierarchy order.</summary>
+        public static T[] Find<T>() => StandIn.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+
         public void Dispose()
         {
             WELRINOR.Game.GameMod = 1;

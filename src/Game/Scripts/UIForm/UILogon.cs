@@ -19,7 +19,7 @@ namespace WELRINOR
             CurrentUIType.UIForms_ShowMode = UIFormShowMode.HideOther;
             CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucecy;
             Game.C_Localization.AllBulitText(this.gameObject, null);
-
+            retGame.name = "btn_Return";
             RigisterButtonObjectEvent("btn_Return", p =>
             {
                 Game.C_PlayerData.Hero.IniPalyerHeroData(0,0);
@@ -38,7 +38,6 @@ namespace WELRINOR
                     Game.C_Scene.LoadScene(3);
                 }
             });
-            retGame = UnityHelps.FindTheChild(gameObject, "btn_Return");
             RigisterButtonObjectEvent("btn_Cards", p =>
             {
                 Game.C_UI.ShowUIForms("UIAllCardDesk");

@@ -15,7 +15,7 @@ namespace WELRINOR
             CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
             CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucecy;
             C_Localization.AllBulitText(gameObject);
-
+            Btn_Trea.name = "Btn_GetTreasure";
             RigisterButtonObjectEvent("Btn_GetTreasure", p =>
             {
                 C_UI.ShowUIForms("UIAward");

@@ -31,6 +31,7 @@ namespace WELRINOR
             this.CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
             this.CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucecy;
             Game.C_Localization.AllBulitText(this.gameObject);
+            StartBtn.name = "btn_Start";
             RigisterButtonObjectEvent("btn_Start", p =>
             {
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CityIsLandIni",0));
