@@ -66,15 +66,21 @@ namespace Player
         }
 
         static List<T> Handlers<T>(GameObject g) => g.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled).ToList();
+        static bool Interactive(GameObject g) =>
+            Handlers<IPointerClickHandler>(g).Count + Handlers<IPointerEnterHandler>(g).Count + Handlers<IDragHandler>(g).Count > 0;
 
-        /// <summary>The Nth (1-based, in hierarchy order) active object of that name holding a handler of T.</summary>
+        /// <summary>The Nth (1-based, in hierarchy order, as show numbers them) active interactive object of that name, holding a handler of T.</summary>
         static GameObject Find<T>(string[] words, out string error)
         {
             int n = words.Length > 2 && int.TryParse(words[2], out int k) ? k : 1;
             error = null;
             if (words.Length < 2) { error = $"usage: {words[0]} NAME [N]\n"; return null; }
-            GameObject target = StandIn.SceneObjects().Where(g => g.activeInHierarchy && g.name == words[1] && Handlers<T>(g).Count > 0).Skip(n - 1).FirstOrDefault();
-            if (target == null) error = $"nothing to {words[0]} named '{words[1]}'" + (n > 1 ? $" #{n}" : "") + "\n";
+            GameObject target = StandIn.SceneObjects().Where(g => g.activeInHierarchy && g.name == words[1] && Interactive(g)).Skip(n - 1).FirstOrDefault();
+            if (target == null || Handlers<T>(target).Count == 0)
+            {
+                error = $"nothing to {words[0]} named '{words[1]}'" + (n > 1 ? $" {n}" : "") + "\n";
+                return null;
+            }
             return target;
         }
 
@@ -99,14 +105,20 @@ namespace Player
             return "";
         }
 
-        /// <summary>The screen: each active object that shows text or takes a click, indented under its form.</summary>
+        /// <summary>The screen: each active object that shows text or takes a click, indented under its form; battle units with their HP.</summary>
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
-            List<GameObject> all = StandIn.SceneObjects().Where(g => g.activeInHierarchy).ToList();
             Dictionary<string, int> seen = new Dictionary<string, int>();
-            Dictionary<string, int> total = all.Where(Clickable).GroupBy(g => g.name).ToDictionary(x => x.Key, x => x.Count());
-            foreach (GameObject root in StandIn.Roots) Print(root, 0, sb, seen, total);
+            Dictionary<string, int> total = StandIn.SceneObjects().Where(g => g.activeInHierarchy && Interactive(g)).GroupBy(g => g.name).ToDictionary(x => x.Key, x => x.Count());
+            foreach (GameObject root in StandIn.Roots.Where(r => r.activeInHierarchy))
+            {
+                bool header = !root.CompareTag(ConstPro.SYS_TAG_CANVAS);
+                StringBuilder part = new StringBuilder();
+                for (int i = 0; i < root.transform.childCount; i++) Print(root.transform.GetChild(i).gameObject, header ? 1 : 0, part, seen, total);
+                if (part.Length > 0 && header) sb.Append(root.name).Append('\n');
+                sb.Append(part);
+            }
             return sb.ToString();
         }
 
@@ -121,6 +133,16 @@ namespace Player
         static void Print(GameObject g, int depth, StringBuilder sb, Dictionary<string, int> seen, Dictionary<string, int> total)
         {
             if (!g.activeInHierarchy) return;
+            EntityUnderFireData life = g.GetComponents<EntityUnderFireData>().FirstOrDefault();
+            EntityBaseData unit = g.GetComponents<EntityBaseData>().FirstOrDefault();
+            if (life != null && unit != null)
+            {
+                string side = unit.Carp == 1 ? "ours" : "enemy";
+                Vector3 at = g.transform.localPosition;
+                sb.Append(new string(' ', depth * 2)).Append($"{WELRINOR.Game.C_CfgData.DataCfg_Entity[unit.CfgId].Name} ({side}) HP {life.Hp}/{life.HpMax} at {at.x:0.0},{at.z:0.0}");
+                sb.Append(life.Shield > 0 ? $" shield {life.Shield}\n" : "\n");
+                return;
+            }
             Transform parent = g.transform.parent;
             bool form = parent != null && parent.CompareTag(ConstPro.SYS_TAG_CANVAS);
             Text text = g.GetComponents<Text>().FirstOrDefault();
@@ -132,12 +154,13 @@ namespace Player
             if (shown)
             {
                 string name = g.name;
-                if (click)
+                if (click || hover || drag)
                 {
                     seen[g.name] = seen.TryGetValue(g.name, out int k) ? k + 1 : 1;
-                    bool off = g.GetComponents<Selectable>().All(s => !s.interactable) || !Hit(g.transform);
+                    string number = total[g.name] > 1 ? " " + seen[g.name] : "";
+                    bool off = click && (g.GetComponents<Selectable>().All(s => !s.interactable) || !Hit(g.transform));
                     string icon = g.GetComponents<Image>().Select(i => i.sprite?.name).FirstOrDefault(n => !string.IsNullOrEmpty(n));
-                    name = "[" + g.name + (total[g.name] > 1 ? " " + seen[g.name] : "") + (icon != null ? " " + icon : "") + (off ? " (off)" : "") + "]";
+                    name = click ? "[" + g.name + number + (icon != null ? " " + icon : "") + (off ? " (off)" : "") + "]" : g.name + number;
                 }
                 sb.Append(new string(' ', depth * 2)).Append(name);
                 if (hover) sb.Append(" <hover>");

@@ -26,13 +26,14 @@ namespace Player
             return typeof(T) == typeof(Transform) ? (T)(Component)manager.transform : manager.AddComponent<T>();
         }
 
-        static Transform[] Prefabs(string name, int count)
+        /// <summary>Blank prefabs: units, skills and bullets carry a unit box collider; walls are looks only.</summary>
+        static Transform[] Prefabs<T>(string name, int count) where T : Component
         {
             Transform[] prefabs = new Transform[count];
             for (int i = 0; i < count; i++)
             {
-                GameObject prefab = StandIn.Placeholder(name + i);
-                prefab.AddComponent<BoxCollider>();
+                GameObject prefab = StandIn.Prefab(name + i);
+                if (typeof(T) != typeof(Transform)) prefab.AddComponent<T>();
                 prefabs[i] = prefab.transform;
             }
             return prefabs;
@@ -49,17 +50,26 @@ namespace Player
             GameObject spawn = new GameObject("UnitSpawn");
             UnitSpawnData unitSpawn = spawn.AddComponent<UnitSpawnData>();
             unitSpawn.m_BattleTra = new GameObject("Battle").transform;
-            unitSpawn.m_HPbar = StandIn.Placeholder("HpBar").transform;
-            unitSpawn.m_Units = Prefabs("Unit", 10);
-            unitSpawn.m_Bullets = Prefabs("Bullet", 10);
-            unitSpawn.m_Skills = Prefabs("Skill", 10);
-            unitSpawn.m_Walls = Prefabs("Wall", 10);
+            unitSpawn.m_BattleTra.position = new Vector3(-13, 0, -2);
+            GameObject hpBar = StandIn.Placeholder("HpBar");
+            hpBar.transform.Find("Fill Area");
+            unitSpawn.m_HPbar = hpBar.transform;
+            unitSpawn.m_Units = Prefabs<BoxCollider>("Unit", 10);
+            foreach (Transform unit in unitSpawn.m_Units)
+            {
+                AnimatorPlay model = unit.gameObject.AddComponent<AnimatorPlay>();
+                model.anim = unit.gameObject.AddComponent<Animator>();
+                model.SkinnedMesh = unit.gameObject.AddComponent<SkinnedMeshRenderer>();
+            }
+            unitSpawn.m_Bullets = Prefabs<BoxCollider>("Bullet", 10);
+            unitSpawn.m_Skills = Prefabs<BoxCollider>("Skill", 10);
+            unitSpawn.m_Walls = Prefabs<Transform>("Wall", 10);
             spawn.AddComponent<GameObjectEntity>();
 
             GameObject effect = new GameObject("EffectSpawn");
             EffectSpawnData effectSpawn = effect.AddComponent<EffectSpawnData>();
-            effectSpawn.m_Effect_Line = Prefabs("EffectLine", 10);
-            effectSpawn.m_Effect_Hit = Prefabs("EffectHit", 10);
+            effectSpawn.m_Effect_Line = Prefabs<LineRenderer>("EffectLine", 10);
+            effectSpawn.m_Effect_Hit = Prefabs<Transform>("EffectHit", 10);
             effect.AddComponent<GameObjectEntity>();
 
             GameObject trigger = new GameObject("EvenTrigger");

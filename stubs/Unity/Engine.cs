@@ -101,24 +101,25 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Maps screen to world by a fixed linear rule: the screen centre is the camera's position projected on y = 0,
-    /// one world unit is 40 pixels, screen x is world x and screen y is world z. Depth (z) is the height above y = 0.
+    /// Maps screen to world by a fixed linear rule, as a camera looking down at 45 degrees would: the screen centre is the
+    /// ground point (camera x, 0, camera z + camera height); one world unit is 60 pixels; screen x follows world x and
+    /// screen y follows world z. Depth (screen z) is the height below the camera.
     /// </summary>
     public class Camera : Behaviour
     {
-        public const float PixelsPerUnit = 40f;
+        public const float PixelsPerUnit = 60f;
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
         public float fieldOfView = 60, orthographicSize = 5;
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 c = transform.position;
-            return new Vector3((p.x - c.x) * PixelsPerUnit + Screen.width / 2f, (p.z - c.z) * PixelsPerUnit + Screen.height / 2f, c.y - p.y);
+            return new Vector3((p.x - c.x) * PixelsPerUnit + Screen.width / 2f, (p.z - c.z - c.y) * PixelsPerUnit + Screen.height / 2f, c.y - p.y);
         }
         public Vector3 ScreenToWorldPoint(Vector3 s)
         {
             Vector3 c = transform.position;
-            return new Vector3((s.x - Screen.width / 2f) / PixelsPerUnit + c.x, c.y - s.z, (s.y - Screen.height / 2f) / PixelsPerUnit + c.z);
+            return new Vector3((s.x - Screen.width / 2f) / PixelsPerUnit + c.x, c.y - s.z, (s.y - Screen.height / 2f) / PixelsPerUnit + c.z + c.y);
         }
         public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), Vector3.down);
     }
@@ -143,18 +144,20 @@ namespace UnityEngine
         public bool enabled = true, isTrigger;
     }
 
-    /// <summary>An axis-aligned box in world space: centre and size scaled by the transform, rotation ignored.</summary>
+    /// <summary>A box collider; queries use its world-space bounds (the transformed box's axis-aligned extent).</summary>
     public class BoxCollider : Collider
     {
         public Vector3 center, size = Vector3.one;
-        internal Vector3 Min => transform.TransformPoint(center) - Half;
-        internal Vector3 Max => transform.TransformPoint(center) + Half;
-        Vector3 Half
+        internal void Bounds(out Vector3 min, out Vector3 max)
         {
-            get
+            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            max = -min;
+            for (int i = 0; i < 8; i++)
             {
-                Vector3 s = Vector3.Scale(size, transform.lossyScale) / 2;
-                return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
+                Vector3 corner = center + Vector3.Scale(size / 2, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+                Vector3 p = transform.TransformPoint(corner);
+                min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
             }
         }
     }
@@ -170,7 +173,7 @@ namespace UnityEngine
             Vector3 min = center - halfExtents, max = center + halfExtents;
             return Boxes().Where(b =>
             {
-                Vector3 bmin = b.Min, bmax = b.Max;
+                b.Bounds(out Vector3 bmin, out Vector3 bmax);
                 return bmin.x <= max.x && bmax.x >= min.x && bmin.y <= max.y && bmax.y >= min.y && bmin.z <= max.z && bmax.z >= min.z;
             }).ToArray<Collider>();
         }
@@ -185,7 +188,9 @@ namespace UnityEngine
             foreach (BoxCollider b in Boxes())
             {
                 float t0 = 0, t1 = best;
-                Vector3 min = b.Min, max = b.Max;
+                b.Bounds(out Vector3 min, out Vector3 max);
+                if (origin.x >= min.x && origin.x <= max.x && origin.y >= min.y && origin.y <= max.y && origin.z >= min.z && origin.z <= max.z)
+                    continue; // as in Unity, a ray starting inside a collider does not hit it
                 bool ok = true;
                 for (int i = 0; i < 3 && ok; i++)
                 {

@@ -213,6 +213,8 @@ namespace UnityEngine
 
         /// <summary>A placeholder object standing for a prefab that isn't here.</summary>
         public static GameObject Placeholder(string name) => new GameObject(name, true) { placeholder = true };
+        /// <summary>A blank prefab: an asset object that does not grow, for the scene table to fill.</summary>
+        public static GameObject Prefab(string name) => new GameObject(name, true);
 
         static int fillDepth;
         /// <summary>Fills the serialized fields of a component on a placeholder that nothing assigned.</summary>

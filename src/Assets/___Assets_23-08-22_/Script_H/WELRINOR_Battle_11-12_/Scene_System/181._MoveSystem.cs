@@ -40,7 +40,7 @@ namespace WELRINOR
                         item.transform.Translate(0, 0, -3f * deltaTime);
                     }
                 }
-                if (item.entityBase.State != Enum_UnitBattle.Normal)
+                if (item.entityBase.State != Enum_UnitBattle.Move)
                 { continue; }
                 item.entityBase.AnimState = Enum_UnitAnim.Idle;
 

@@ -43,6 +43,10 @@ namespace WELRINOR
             {
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("Lose", "Lose"));
             });
+            UnityHelps.FindTheChild(gameObject, "btn_Win").SetParent(TextBtn);
+            UnityHelps.FindTheChild(gameObject, "btn_Lose").SetParent(TextBtn);
+            UnityHelps.FindTheChild(gameObject, "HeroDesk").GetComponent<HeroDeskTouch>().palyerId = 1;
+            UnityHelps.FindTheChild(gameObject, "MonsterDesk").GetComponent<HeroDeskTouch>().palyerId = 0;
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.TreaShow, (p) =>
             {
                 if (p.Key == "Create")

@@ -16,7 +16,7 @@ namespace WELRINOR
             { return; }
             foreach (var item in GetEntities<Components>())
             {
-                if (item.entityBase.State != Enum_UnitBattle.Normal)
+                if (item.entityBase.State != Enum_UnitBattle.Move)
                 { continue; }
                 if (item.entityMoveOrder.MoveTarget.Count == 0)
                 { continue; }
@@ -24,7 +24,7 @@ namespace WELRINOR
                 if ((item.transform.localPosition - item.entityMoveOrder.MoveTarget.Peek()).magnitude < 0.1f)
                 {
                     item.entityMoveOrder.MoveTarget.Dequeue();
-                    if (item.entityBase.State == Enum_UnitBattle.Normal)
+                    if (item.entityBase.State == Enum_UnitBattle.Move)
                     {
                         item.entityBase.AnimState = Enum_UnitAnim.Idle;
                         item.entityBase.State = Enum_UnitBattle.Normal;
