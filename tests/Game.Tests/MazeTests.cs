@@ -175,9 +175,10 @@ namespace Game.Tests
             Assert.DoesNotContain(1025, cfgs());
             Call(play, 14, 0);
             Call(play, 12, 0);
-            Call(play, 12, 113);
+            Assert.Contains(G.C_PlayerData.Trea.Dic_TreasureDeskData.Keys.Last(), G.C_CfgData.DataCfg_MazeArea[7].TreasureAward);
+            Call(play, 12, 114);
             Assert.Equal(3, G.C_PlayerData.Trea.Dic_TreasureDeskData.Count);
-            Assert.Equal(1, G.C_PlayerData.Hero.heroSaveData.m_HeroBatleAtt[Enum_HeroBattleAtt.Defend]);
+            Assert.Equal(1, G.C_PlayerData.Hero.heroSaveData.m_HeroBatleAtt[Enum_HeroBattleAtt.Defence_Magic]);
             Call(play, 1, 3);
             Assert.Contains("MazeEvenName: 强盗", play.Show());
             Call(play, 0, 0);
