@@ -12,17 +12,10 @@ namespace WELRINOR
         public int HpBarSet;
         public int BossBless;
         public Enum_Language Language;
-        public List<int> HeroExp;
-        public List<int> HeroGameLevel;
-        public List<int> UnLockCard;
-        public List<int> UnLockTrea;
-        public List<int> UnLockAchieve;
-        public int GameSumGold;
-        public int GameSumCard;
-        public int GameSumTrea;
-        public int GameSumBattle;
-        public int GameSumLose;
-        public int GameSumWin;
+        /// <summary>
+        /// 新存档的初始进度
+        /// </summary>
+        public PlaySaveData Play;
     }
 
     /// <summary>
@@ -49,17 +42,17 @@ namespace WELRINOR
         public int HpBarSet { get { return setSaveData.HpBarSet; } set { setSaveData.HpBarSet = value; SaveSetData(); } }
         public int BossBless { get { return setSaveData.BossBless; } set { setSaveData.BossBless = value; SaveSetData(); } }
         public Enum_Language Language { get { return setSaveData.Language; } set { setSaveData.Language = value; SaveSetData(); } }
-        public List<int> HeroExp { get { return setSaveData.HeroExp; } }
-        public List<int> HeroGameLevel { get { return setSaveData.HeroGameLevel; } }
-        public List<int> UnLockCard { get { return setSaveData.UnLockCard; } }
-        public List<int> UnLockTrea { get { return setSaveData.UnLockTrea; } }
-        public List<int> UnLockAchieve { get { return setSaveData.UnLockAchieve; } }
-        public int GameSumGold { get { return setSaveData.GameSumGold; } }
-        public int GameSumCard { get { return setSaveData.GameSumCard; } }
-        public int GameSumTrea { get { return setSaveData.GameSumTrea; } }
-        public int GameSumBattle { get { return setSaveData.GameSumBattle; } }
-        public int GameSumLose { get { return setSaveData.GameSumLose; } }
-        public int GameSumWin { get { return setSaveData.GameSumWin; } }
+        public List<int> HeroExp { get { return setSaveData.Play.HeroExp; } }
+        public List<int> HeroGameLevel { get { return setSaveData.Play.HeroGameLevel; } }
+        public List<int> UnLockCard { get { return setSaveData.Play.UnLockCard; } }
+        public List<int> UnLockTrea { get { return setSaveData.Play.UnLockTrea; } }
+        public List<int> UnLockAchieve { get { return setSaveData.Play.UnLockAchieve; } }
+        public int GameSumGold { get { return setSaveData.Play.GameSumGold; } }
+        public int GameSumCard { get { return setSaveData.Play.GameSumCard; } }
+        public int GameSumTrea { get { return setSaveData.Play.GameSumTrea; } }
+        public int GameSumBattle { get { return setSaveData.Play.GameSumBattle; } }
+        public int GameSumLose { get { return setSaveData.Play.GameSumLose; } }
+        public int GameSumWin { get { return setSaveData.Play.GameSumWin; } }
 
         /// <summary>
         /// 恢复默认设置
@@ -71,11 +64,11 @@ namespace WELRINOR
             setSaveData.SoundVolume = 80;
             setSaveData.HpBarSet = 1;
             setSaveData.Language = Enum_Language.cn;
-            setSaveData.HeroExp = new List<int>();
-            setSaveData.HeroGameLevel = new List<int>();
-            setSaveData.UnLockCard = new List<int>();
-            setSaveData.UnLockTrea = new List<int>();
-            setSaveData.UnLockAchieve = new List<int>();
+            setSaveData.Play.HeroExp = new List<int>();
+            setSaveData.Play.HeroGameLevel = new List<int>();
+            setSaveData.Play.UnLockCard = new List<int>();
+            setSaveData.Play.UnLockTrea = new List<int>();
+            setSaveData.Play.UnLockAchieve = new List<int>();
             SaveSetData();
         }
 
