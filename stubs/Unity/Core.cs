@@ -29,7 +29,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object obj, float t = 0f) => StandIn.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => StandIn.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -38,14 +37,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)StandIn.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)StandIn.Clone(original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T t = (T)StandIn.Clone(original, null);
-            Transform tr = (t as GameObject)?.transform ?? (t as Component).transform;
-            tr.position = position;
-            tr.rotation = rotation;
-            return t;
-        }
     }
 
     /// <summary>Blank assets: sprites, materials, textures, fonts.</summary>
@@ -109,9 +100,7 @@ namespace UnityEngine
             if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return StandIn.Grow(this, type);
             return null;
         }
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> list = new List<T>();
@@ -124,8 +113,6 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag) => StandIn.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => StandIn.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-        public static GameObject Find(string name) => StandIn.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
     }
 
     public class Component : Object
@@ -138,7 +125,6 @@ namespace UnityEngine
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public bool CompareTag(string t) => go.tag == t;
         public override string ToString() => go?.name;
@@ -166,7 +152,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -187,15 +172,7 @@ namespace UnityEngine
             StandIn.Step(this, co);
             return co;
         }
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
-        public void Invoke(string method, float time) => StartCoroutine(InvokeLater(method, time));
-        IEnumerator InvokeLater(string method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            StandIn.Call(this, method);
-        }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -234,7 +211,6 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-        public int GetSiblingIndex() => parent_ == null ? StandIn.roots.IndexOf(gameObject) : parent_.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parent_ == null) return;
@@ -243,8 +219,6 @@ namespace UnityEngine
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public bool IsChildOf(Transform p) => this == p || (parent_ != null && parent_.IsChildOf(p));
-        public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
 
         public Transform Find(string path)
         {
@@ -258,7 +232,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string name) => Find(name);
 
         // world space
         public Vector3 position
@@ -274,9 +247,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale);
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -290,35 +260,20 @@ namespace UnityEngine
             return new Vector3(Div(r.x, localScale.x), Div(r.y, localScale.y), Div(r.z, localScale.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 v, Space space = Space.Self) => position += space == Space.Self ? TransformDirection(v) : v;
         public void Translate(float x, float y, float z, Space space = Space.Self) => Translate(new Vector3(x, y, z), space);
-        public void Rotate(Vector3 euler, Space space = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 point)
-        {
-            Vector3 d = point - position;
-            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
-        }
     }
 
     /// <summary>Every transform is a RectTransform; anchoredPosition is the local position's x and y.</summary>
     public class RectTransform : Transform
     {
-        public Vector2 offsetMin, offsetMax, sizeDelta = new Vector2(100, 100), pivot = new Vector2(0.5f, 0.5f), anchorMin, anchorMax;
+        public Vector2 offsetMin, offsetMax;
         public Vector2 anchoredPosition
         {
             get => new Vector2(localPosition.x, localPosition.y);
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }

@@ -10,9 +10,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 30f;
-        public static float time => StandIn.time;
-        public static int frameCount => StandIn.frameCount;
-        public static float timeScale = 1;
     }
 
     public static class Screen
@@ -63,7 +60,6 @@ namespace UnityEngine
             }
             return (T)a;
         }
-        public static Object Load(string path) => Load<GameObject>(path);
     }
 
     public class Renderer : Component
@@ -93,11 +89,7 @@ namespace UnityEngine
     {
         public float speed = 1;
         [NonSerialized] public string state = "";
-        public void Play(string name) => state = name;
-        public void SetTrigger(string name) => state = name;
         public void SetBool(string name, bool value) { if (value) state = name; }
-        public void SetFloat(string name, float value) { }
-        public void SetInteger(string name, int value) { }
     }
 
     /// <summary>
@@ -109,7 +101,6 @@ namespace UnityEngine
     {
         public const float PixelsPerUnit = 60f;
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
-        public float fieldOfView = 60, orthographicSize = 5;
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -121,14 +112,6 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3((s.x - Screen.width / 2f) / PixelsPerUnit + c.x, c.y - s.z, (s.y - Screen.height / 2f) / PixelsPerUnit + c.z + c.y);
         }
-        public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), Vector3.down);
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) => origin + direction * d;
     }
 
     public struct RaycastHit
@@ -179,8 +162,6 @@ namespace UnityEngine
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity) =>
-            Raycast(ray.origin, ray.direction, out hit, maxDistance);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
         {
             hit = default;

@@ -20,11 +20,9 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         internal static float time;
-        internal static int frameCount;
         internal static int activeScene = -1;
         static int pendingScene = -1;
 
-        public static int ActiveScene => activeScene;
         public static IEnumerable<GameObject> Roots => roots.ToList();
 
         public static void Reset()
@@ -37,7 +35,6 @@ namespace UnityEngine
             DG.Tweening.DOTween.KillAll();
             Unity.Entities.World.Reset();
             time = 0;
-            frameCount = 0;
             activeScene = pendingScene = -1;
             Application.quitting = false;
             Input.mousePosition = Vector3.zero;
@@ -78,7 +75,6 @@ namespace UnityEngine
                 pendingScene = -1;
                 LoadNow(n);
             }
-            frameCount++;
             time += Time.deltaTime;
         }
 

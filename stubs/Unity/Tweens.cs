@@ -20,8 +20,6 @@ namespace DG.Tweening
         internal float duration, delay, elapsed;
         internal bool started, isFrom;
         internal TweenCallback onComplete;
-        public bool IsActive() => DOTween.tweens.Contains(this);
-        public void Kill() => DOTween.tweens.Remove(this);
     }
     public class Tweener : Tween { }
 
@@ -84,8 +82,6 @@ namespace DG.Tweening
             DOTween.To(t, () => t.localScale, v => t.localScale = v, to, duration);
         public static Tweener DOLocalMove(this Transform t, Vector3 to, float duration) =>
             DOTween.To(t, () => t.localPosition, v => t.localPosition = v, to, duration);
-        public static Tweener DOMove(this Transform t, Vector3 to, float duration) =>
-            DOTween.To(t, () => t.position, v => t.position = v, to, duration);
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 to, float duration) =>
             DOTween.To(t, () => t.anchoredPosition, v => t.anchoredPosition = v, to, duration);
     }

@@ -68,7 +68,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
         public void SetNativeSize() { }
     }
 
@@ -154,7 +153,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex;
-        public string name => "Scene" + buildIndex;
     }
 
     public enum LoadSceneMode { Single, Additive }
@@ -165,7 +163,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
         public static void LoadScene(int sceneBuildIndex) => StandIn.RequestScene(sceneBuildIndex);
-        public static Scene GetActiveScene() => new Scene { buildIndex = StandIn.activeScene };
         internal static void Clear() { sceneLoaded = null; sceneUnloaded = null; }
         internal static void Unloaded(int n) => sceneUnloaded?.Invoke(new Scene { buildIndex = n });
         internal static void Loaded(int n) => sceneLoaded?.Invoke(new Scene { buildIndex = n }, LoadSceneMode.Single);
