@@ -18,8 +18,7 @@ namespace WELRINOR
     /// </summary>
     public enum Enum_CardType
     {
-        None,
-        Spell,
+        Spell = 1,
         Skill,
         Minion,
         Build,
@@ -32,7 +31,7 @@ namespace WELRINOR
     /// </summary>
     public enum Enum_CardFirst
     {
-        None, JinBi, MoDan, Grid, Op, Shihun, Jushi, FaShu, FengXian, FuHuo, YuanSu, Mo, Lingyun, Xueyin, JingChan, XiaoFei, DuLi
+        JinBi = 1, MoDan, Grid, Op, Shihun, Jushi, FaShu, FengXian, FuHuo, YuanSu, Mo, Lingyun, Xueyin, JingChan, XiaoFei, DuLi
     }
 
     /// <summary>
@@ -106,12 +105,12 @@ namespace WELRINOR
 
     public enum Enum_SkillType
     {
-        None, 影响城墙, 投掷物, 城墙回扣, 击杀增强
+        影响城墙 = 1, 投掷物, 城墙回扣, 击杀增强
     }
 
     public enum Enum_SkillBuff
     {
-        None, 冰冻, 飞行
+        冰冻 = 1, 飞行
     }
 
     /// <summary>
@@ -125,12 +124,12 @@ namespace WELRINOR
 
     public enum Enum_Scene
     {
-        Logon = 1, MainCity = 2, Table = 3, Battle = 4
+        Table = 3, Battle = 4
     }
 
     public enum Enum_BuildModel
     {
-        Logon = 1, MainCity = 2, Maze = 3, Battle = 4
+        Maze = 3
     }
 
     public enum Enum_MazeEventState
@@ -145,11 +144,11 @@ namespace WELRINOR
 
     public enum Enum_Treasure
     {
-        None, Show, Counter
+        Counter = 2
     }
 
     public enum Enum_Billboard
     {
-        None, AppleAtt
+        AppleAtt = 1
     }
 }
