@@ -51,11 +51,11 @@ namespace Player
                     text.text = string.Join(" ", words.Skip(2));
                     return "";
                 case "click":
-                    return Send<IPointerClickHandler>(words, 1, h => { if (Hit((Component)(object)h)) h.OnPointerClick(pointer); });
+                    return Send<IPointerClickHandler>(words, h => { if (Hit((Component)(object)h)) h.OnPointerClick(pointer); });
                 case "enter":
-                    return Send<IPointerEnterHandler>(words, 1, h => h.OnPointerEnter(pointer));
+                    return Send<IPointerEnterHandler>(words, h => h.OnPointerEnter(pointer));
                 case "exit":
-                    return Send<IPointerExitHandler>(words, 1, h => h.OnPointerExit(pointer));
+                    return Send<IPointerExitHandler>(words, h => h.OnPointerExit(pointer));
                 case "drag":
                     if (words.Length < 4) return "usage: drag NAME [N] X Y\n";
                     pointer.position = new Vector2(float.Parse(words[^2], CultureInfo.InvariantCulture), float.Parse(words[^1], CultureInfo.InvariantCulture));
@@ -84,7 +84,7 @@ namespace Player
             return target;
         }
 
-        static string Send<T>(string[] words, int _, Action<T> call)
+        static string Send<T>(string[] words, Action<T> call)
         {
             GameObject target = Find<T>(words, out string error);
             if (target == null) return error;

@@ -19,11 +19,7 @@ namespace Game.Tests
                 int id = G.C_PlayerData.Hero.heroSaveData.m_CardCreatId++;
                 G.C_PlayerData.Desk.Dic_CardsDeskData.Add(id, new CardData { CardId = id, CardCfgId = card, Frist = 1 });
             }
-            MazeArea area = G.C_PlayerData.Maze.mazeMapData.Array_MazeArea.SelectMany(r => r).Where(a => a != null).First(a => a.AreaState == MazeAreaState.Activate);
-            area.AreaId = areaId;
-            area.AreaType = (MazeAreaType)G.C_CfgData.DataCfg_MazeArea[areaId].AreaType;
-            int index = G.C_PlayerData.Maze.mazeMapData.Array_MazeArea.SelectMany(r => r).Where(a => a != null).ToList().IndexOf(area) + 1;
-            play.Do("click m_MazeArea(Clone) " + index);
+            play.Enter(areaId);
             return play;
         }
 

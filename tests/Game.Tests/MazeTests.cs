@@ -18,18 +18,6 @@ namespace Game.Tests
             return play;
         }
 
-        static IEnumerable<MazeArea> Areas() => G.C_PlayerData.Maze.mazeMapData.Array_MazeArea.SelectMany(r => r).Where(a => a != null);
-
-        /// <summary>Makes the first active area the given one, then clicks it on the map.</summary>
-        static MazeArea Enter(Play play, int areaId)
-        {
-            MazeArea area = Areas().First(a => a.AreaState == MazeAreaState.Activate);
-            area.AreaId = areaId;
-            area.AreaType = (MazeAreaType)G.C_CfgData.DataCfg_MazeArea[areaId].AreaType;
-            play.Do("click m_MazeArea(Clone) " + (Areas().ToList().IndexOf(area) + 1));
-            return area;
-        }
-
         static void Call(Play play, int code, object value)
         {
             G.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate(code.ToString(), value));
@@ -44,8 +32,8 @@ namespace Game.Tests
         {
             using Play play = Maze();
             Assert.Equal(G.C_TempData.str_MainCity.SeletLandId, G.C_PlayerData.Maze.mazeMapData.MapId);
-            Assert.Equal(Areas().Count(), play.Show().Split('\n').Count(l => l.Contains("[m_MazeArea(Clone)")));
-            MazeArea area = Enter(play, 7);
+            Assert.Equal(Play.Areas().Count(), play.Show().Split('\n').Count(l => l.Contains("[m_MazeArea(Clone)")));
+            MazeArea area = play.Enter(7);
             play.Do("click Bnt_3");
             MazeMapData saved = JsonConvert.DeserializeObject<MazeMapData>(play.Save("SaveMaze"));
             Assert.Equal(MazeAreaState.Finish, saved.Array_MazeArea[area.Tile.X][area.Tile.Y].AreaState);
@@ -61,13 +49,13 @@ namespace Game.Tests
         {
             using Play play = Maze();
             MazeMapData maze = G.C_PlayerData.Maze.mazeMapData;
-            MazeArea first = Areas().First(a => a.AreaState == MazeAreaState.Activate);
+            MazeArea first = Play.Areas().First(a => a.AreaState == MazeAreaState.Activate);
             first.AreaType = MazeAreaType.Elite;
             maze.NowIntoArea = first;
             maze.FinishMazeArea(first.Tile);
             Assert.Equal(MazeAreaState.Finish, first.AreaState);
-            Assert.All(Areas().Where(a => a.Tile.Y == 0 && a != first), a => Assert.Equal(MazeAreaState.Normal, a.AreaState));
-            Assert.All(Areas().Where(a => a.Tile.Y == 1), a => Assert.Equal(first.OpenTileArea.Contains(a.Tile) ? MazeAreaState.Activate : MazeAreaState.Normal, a.AreaState));
+            Assert.All(Play.Areas().Where(a => a.Tile.Y == 0 && a != first), a => Assert.Equal(MazeAreaState.Normal, a.AreaState));
+            Assert.All(Play.Areas().Where(a => a.Tile.Y == 1), a => Assert.Equal(first.OpenTileArea.Contains(a.Tile) ? MazeAreaState.Activate : MazeAreaState.Normal, a.AreaState));
             Assert.Same(first, maze.GetAwardArea);
             Assert.Equal(1, G.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Elite]);
         }
@@ -76,7 +64,7 @@ namespace Game.Tests
         public void AFightAreaLoadsTheBattleWithOneOfItsTeams()
         {
             using Play play = Maze();
-            Enter(play, 1);
+            play.Enter(1);
             Assert.Contains(G.C_PlayerData.Maze.mazeMapData.NowIntoTeam, G.C_CfgData.DataCfg_MazeArea[1].Teams);
             Assert.Contains("UIBattle_UI", play.Show());
             Assert.Equal(4, G.C_Scene.SceneId);
@@ -86,7 +74,7 @@ namespace Game.Tests
         public void TheBossAreaBlessesTheNextRun()
         {
             using Play play = Maze();
-            Enter(play, 20);
+            play.Enter(20);
             Assert.Equal(1, G.C_SetData.BossBless);
             Assert.Contains(G.C_PlayerData.Maze.mazeMapData.NowIntoTeam, G.C_CfgData.DataCfg_MazeArea[20].Teams);
         }
@@ -95,7 +83,7 @@ namespace Game.Tests
         public void AnEventChoiceRunsItsCodes()
         {
             using Play play = Maze();
-            Enter(play, 7);
+            play.Enter(7);
             G.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEven, new KeyValuesUpdate("UpData", 1));
             string screen = play.Do("wait 0.5", "show");
             Assert.Contains("MazeEvenName: 流浪商人", screen);
@@ -110,7 +98,7 @@ namespace Game.Tests
         public void EventChoicesAreEnabledByGoldHpAndCards()
         {
             using Play play = Maze();
-            Enter(play, 7);
+            play.Enter(7);
             G.C_PlayerData.Hero.heroSaveData.m_HeroGold = 40;
             G.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEven, new KeyValuesUpdate("UpData", 1));
             string screen = play.Do("wait 0.5", "show");
@@ -134,7 +122,7 @@ namespace Game.Tests
         public void MazeEventCodesChangeTheHero()
         {
             using Play play = Maze();
-            Enter(play, 7);
+            play.Enter(7);
             HeroSaveData hero() => G.C_PlayerData.Hero.heroSaveData;
             Call(play, 2, -2000);
             Assert.Equal(1, hero().m_HeroHp);
@@ -159,7 +147,7 @@ namespace Game.Tests
         public void MazeEventCodesChangeTheDeckAndTreasures()
         {
             using Play play = Maze();
-            Enter(play, 7);
+            play.Enter(7);
             IEnumerable<int> cfgs() => G.C_PlayerData.Desk.Dic_CardsDeskData.Values.Select(c => c.CardCfgId);
             int deck = Deck;
             Call(play, 6, 1003);
@@ -190,7 +178,7 @@ namespace Game.Tests
         public void MazeEventCodesOpenTheDeckEditorOrAFight()
         {
             using Play play = Maze();
-            Enter(play, 7);
+            play.Enter(7);
             foreach ((int code, int value, string tile) in new[] { (7, 0, "升级"), (8, 0, "魔弹"), (9, 0, "移除"), (11, 0, "复制"), (25, 0, "改造"), (24, 1, "选择一张随从卡") })
             {
                 Call(play, code, value);
@@ -208,7 +196,7 @@ namespace Game.Tests
         public void TheShopSellsForGoldAndEditsTheDeck()
         {
             using Play play = Maze();
-            Enter(play, 4);
+            play.Enter(4);
             G.C_PlayerData.Hero.heroSaveData.m_HeroGold = 200;
             string screen = play.Do("click Btn_Into", "show");
             Assert.Equal(5, screen.Split('\n').Count(l => l.Contains("[CardPrefab(Clone)")));
@@ -238,7 +226,7 @@ namespace Game.Tests
             using Play play = Maze();
             G.C_PlayerData.Hero.heroSaveData.ShopRemoveCount = 1;
             G.C_PlayerData.Hero.heroSaveData.ShopChangeCount = 2;
-            Enter(play, 4);
+            play.Enter(4);
             string screen = play.Do("click Btn_Into", "show");
             Assert.Contains("RemoveCardGold: 150", screen);
             Assert.Contains("ChangeCardGold: 75", screen);
@@ -248,7 +236,7 @@ namespace Game.Tests
 
             using Play hard = Maze();
             G.C_PlayerData.Hero.heroSaveData.m_GameHeroLevel = 3;
-            Enter(hard, 4);
+            hard.Enter(4);
             screen = hard.Do("click Btn_Into", "show");
             Assert.Contains("RemoveCardGold: 150", screen);
             Assert.Contains("ChangeCardGold: 100", screen);
@@ -259,7 +247,7 @@ namespace Game.Tests
         {
             using Play play = Maze();
             G.C_PlayerData.Hero.heroSaveData.m_HeroHp = 100;
-            Enter(play, 5);
+            play.Enter(5);
             Assert.DoesNotContain("Btn_UPAttack", play.Show());
             play.Do("click Btn_Rest");
             Assert.Equal(100 + 540, G.C_PlayerData.Hero.heroSaveData.m_HeroHp);
@@ -275,7 +263,7 @@ namespace Game.Tests
             using Play play = Maze();
             G.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[Enum_HeroMazeAtt.RestUPAttack] = 1;
             G.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[Enum_HeroMazeAtt.RestRemoveCard] = 2;
-            Enter(play, 5);
+            play.Enter(5);
             string screen = play.Show();
             Assert.Contains("Btn_UPAttack_num: (1)", screen);
             Assert.Contains("Btn_RemoveCard_num: (2)", screen);
@@ -285,7 +273,7 @@ namespace Game.Tests
             Assert.Equal(0, G.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[Enum_HeroMazeAtt.RestUPAttack]);
             play.Do("click Btn_GoOn");
             G.C_PlayerData.Maze.mazeMapData.NowLayer = 0;
-            Enter(play, 5);
+            play.Enter(5);
             screen = play.Show();
             Assert.DoesNotContain("[Btn_UPAttack]", screen);
             play.Do("click Btn_RemoveCard", "click CardRemovePrefab(Clone) 1", "click Btn_OK");
@@ -296,7 +284,7 @@ namespace Game.Tests
         public void AreaRewardsAreTakenOrPassed()
         {
             using Play play = Maze();
-            Enter(play, 6);
+            play.Enter(6);
             AreaAwardData award = default;
             G.C_MsgEvent.AddMsgListener(Enum_EvenKey.UI, p => { if (p.Key == "AreaAward") award = (AreaAwardData)p.Values; });
             string screen = play.Do("click Btn_GetTreasure", "show");
@@ -321,13 +309,13 @@ namespace Game.Tests
         {
             using Play play = Maze();
             int island = G.C_TempData.str_MainCity.SeletLandId;
-            MazeArea boss = Areas().Single(a => a.Tile.Y == G.C_PlayerData.Maze.mazeMapData.MapMaxLayer - 1);
-            foreach (MazeArea a in Areas()) a.AreaState = a == boss ? MazeAreaState.Activate : MazeAreaState.Finish;
+            MazeArea boss = Play.Areas().Single(a => a.Tile.Y == G.C_PlayerData.Maze.mazeMapData.MapMaxLayer - 1);
+            foreach (MazeArea a in Play.Areas()) a.AreaState = a == boss ? MazeAreaState.Activate : MazeAreaState.Finish;
             boss.AreaId = 6;
             boss.AreaType = MazeAreaType.Treasure;
             G.C_Scene.LoadScene(3);
             play.Do("wait 0.5");
-            play.Do("click m_MazeArea(Clone) " + (Areas().ToList().IndexOf(boss) + 1), "click Btn_GoOn");
+            play.Do("click m_MazeArea(Clone) " + (Play.Areas().ToList().IndexOf(boss) + 1), "click Btn_GoOn");
             Assert.Contains("UIMainCity_UI", play.Show());
             Assert.False(play.Saved("SaveMaze"));
             CityMapData city = JsonConvert.DeserializeObject<CityMapData>(play.Save("SaveCity"));
@@ -339,7 +327,7 @@ namespace Game.Tests
         public void TheDeckEditorUpgradesRemovesTransformsCopiesAndSetsFirst()
         {
             using Play play = Maze();
-            Enter(play, 7);
+            play.Enter(7);
             CardData First() => G.C_PlayerData.Desk.Dic_CardsDeskData.Values.First();
             int deck = Deck, id = First().CardId, cfg = First().CardCfgId;
             void Edit(int key, string confirm = "click Btn_OK")

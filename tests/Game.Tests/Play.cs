@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Player;
@@ -39,6 +40,22 @@ namespace Game.Tests
         public string Show() => Commands.Show();
         public bool Saved(string name) => File.Exists(Path.Combine(SaveDir, name + ".json"));
         public string Save(string name) => File.ReadAllText(Path.Combine(SaveDir, name + ".json"));
+
+        /// <summary>The maze's areas, in the order the map shows them.</summary>
+        public static IEnumerable<MazeArea> Areas() => WELRINOR.Game.C_PlayerData.Maze.mazeMapData.Array_MazeArea.SelectMany(r => r).Where(a => a != null);
+
+        /// <summary>Makes the first active maze area the given one (0: leaves it as it is), then clicks it on the map.</summary>
+        public MazeArea Enter(int areaId = 0)
+        {
+            MazeArea area = Areas().First(a => a.AreaState == MazeAreaState.Activate);
+            if (areaId != 0)
+            {
+                area.AreaId = areaId;
+                area.AreaType = (MazeAreaType)WELRINOR.Game.C_CfgData.DataCfg_MazeArea[areaId].AreaType;
+            }
+            Do("click m_MazeArea(Clone) " + (Areas().ToList().IndexOf(area) + 1));
+            return area;
+        }
 
         /// <summary>The active components of that type in the scene, in hierarchy order.</summary>
         public static T[] Find<T>() => StandIn.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();

@@ -9,18 +9,12 @@ namespace Game.Tests
 {
     public class RunTests
     {
-        static IEnumerable<MazeArea> Areas() => G.C_PlayerData.Maze.mazeMapData.Array_MazeArea.SelectMany(r => r).Where(a => a != null);
-        static string ClickFirstActiveArea() => "click m_MazeArea(Clone) " + (Areas().ToList().FindIndex(a => a.AreaState == MazeAreaState.Activate) + 1);
-
         /// <summary>A development-mode run (auto seed) that has entered its first fight.</summary>
         static Play Fight()
         {
             Play play = new Play(gameMod: 0);
             play.Do("click btn_NewGame", "click Btn_Start", "click btn_Start");
-            MazeArea area = Areas().First(a => a.AreaState == MazeAreaState.Activate);
-            area.AreaId = 1;
-            area.AreaType = MazeAreaType.Monster;
-            play.Do(ClickFirstActiveArea());
+            play.Enter(1);
             return play;
         }
 
@@ -63,9 +57,8 @@ namespace Game.Tests
         {
             using Play play = new Play(gameMod: 0);
             play.Do("click btn_NewGame", "click Btn_SetSeed", "type InpuText 9", "click Btn_OK", "click Btn_Start", "click btn_Start");
-            Areas().First(a => a.AreaState == MazeAreaState.Activate).AreaType = MazeAreaType.Monster;
-            Areas().First(a => a.AreaState == MazeAreaState.Activate).AreaId = 1;
-            play.Do(ClickFirstActiveArea(), "click btn_Lose");
+            play.Enter(1);
+            play.Do("click btn_Lose");
             Assert.Equal(0, G.C_PlayerData.Play.playSaveData.HeroExp[1]);
             Assert.Contains("Seed: *9", play.Do("click Btn_Return", "click btn_Record", "show"));
         }
@@ -80,10 +73,12 @@ namespace Game.Tests
                 city.FinishCityIsLand(city.List_CityIsLand.Values.First(i => G.C_CfgData.DataCfg_Level[i.IsLandId].Layer == layer).IsLandId);
             G.C_PlayerData.City.SaveCityData();
             play.Do("click btn_Return", "click TreaPrefab(Clone) 1", "click btn_Start");
-            foreach (MazeArea a in Areas()) a.AreaState = a.Tile.Y == G.C_PlayerData.Maze.mazeMapData.MapMaxLayer - 1 ? MazeAreaState.Activate : MazeAreaState.Finish;
+            foreach (MazeArea a in Play.Areas()) a.AreaState = a.Tile.Y == G.C_PlayerData.Maze.mazeMapData.MapMaxLayer - 1 ? MazeAreaState.Activate : MazeAreaState.Finish;
             G.C_PlayerData.Maze.mazeMapData.NowLayer = G.C_PlayerData.Maze.mazeMapData.MapMaxLayer - 1;
             G.C_Scene.LoadScene(3);
-            string screen = play.Do("wait 0.5", ClickFirstActiveArea(), "click btn_Win", "wait 4", "show");
+            play.Do("wait 0.5");
+            play.Enter();
+            string screen = play.Do("click btn_Win", "wait 4", "show");
             Assert.Contains("EndTile: 胜利", screen);
             Assert.Equal(1, G.C_PlayerData.Play.playSaveData.HeroGameLevel[1]);
             Assert.Contains(G.C_CfgData.DataCfg_Setting[10101].ValArray[0], G.C_PlayerData.Play.playSaveData.UnLockTrea);
@@ -112,8 +107,7 @@ namespace Game.Tests
             bool wonAFight = false;
             for (int layer = 0; layer < G.C_PlayerData.Maze.mazeMapData.MapMaxLayer; layer++)
             {
-                MazeArea area = Areas().First(a => a.AreaState == MazeAreaState.Activate);
-                play.Do(ClickFirstActiveArea());
+                MazeArea area = play.Enter();
                 switch (area.AreaType)
                 {
                     case MazeAreaType.Monster:
@@ -143,9 +137,8 @@ namespace Game.Tests
             Assert.Equal(2, G.C_Scene.SceneId);
             Assert.Equal(CityIsLandState.Finish, G.C_PlayerData.City.mazeCityData.List_CityIsLand[island].IsLandState);
             play.Do("click TreaPrefab(Clone) 1", "click btn_Start");
-            Areas().First(a => a.AreaState == MazeAreaState.Activate).AreaType = MazeAreaType.Monster;
-            Areas().First(a => a.AreaState == MazeAreaState.Activate).AreaId = 1;
-            string screen = play.Do(ClickFirstActiveArea(), "click btn_Lose", "show");
+            play.Enter(1);
+            string screen = play.Do("click btn_Lose", "show");
             Assert.Contains("EndTile: 失败", screen);
             screen = play.Do("click Btn_Return", "click btn_Record", "show");
             Assert.Contains("Win: 失败", screen);
