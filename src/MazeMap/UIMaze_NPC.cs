@@ -13,6 +13,7 @@ namespace WELRINOR
             CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
             CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucecy;
             Game.C_Localization.AllBulitText(gameObject, null);
+            Into.name = "Btn_Into";
 
             RigisterButtonObjectEvent("Btn_Into", p =>
             {

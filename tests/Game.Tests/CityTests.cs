@@ -97,6 +97,9 @@ namespace Game.Tests
             // trigger 6: the deck editor opens on the treasure's card type
             Send(120);
             Assert.Contains("Tile: 选择一张卡牌获得魔弹", play.Show());
+            int chosen = Play.Find<TouchCardFrist>()[0].GetComponent<CardItem>().Uid;
+            play.Do("click CardPrefab(Clone) 1", "click Btn_OK");
+            Assert.Equal(2, G.C_PlayerData.Desk.Dic_CardsDeskData[chosen].Frist);
             // trigger 12: two random skill cards are upgraded
             Send(121);
             Assert.Equal(1, G.C_PlayerData.Desk.Dic_CardsDeskData.Values.Count(c => c.CardCfgId == 21006));

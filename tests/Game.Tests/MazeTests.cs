@@ -211,12 +211,16 @@ namespace Game.Tests
             play.Do("click Btn_Remove", "click CardRemovePrefab(Clone) 1", "click Btn_OK");
             Assert.Equal((200 - price - 50, deck), (Gold, Deck));
             Assert.Equal(1, G.C_PlayerData.Hero.heroSaveData.ShopRemoveCount);
+            Assert.DoesNotContain("[Btn_Remove]", play.Show());
 
-            G.C_PlayerData.Hero.heroSaveData.m_HeroGold = 5;
-            screen = play.Do("click TreaPrefab(Clone) 1", "show");
+            G.C_PlayerData.Hero.heroSaveData.m_HeroGold = 80;
+            play.Do("click TreaPrefab(Clone) 1");
+            Assert.Equal(1, G.C_PlayerData.Play.playSaveData.GameSumTrea);
+            screen = play.Do("click TreaPrefab(Clone) 2", "show");
             Assert.Contains("TextPrefab(Clone): 金币不足", screen);
-            Assert.Single(G.C_PlayerData.Trea.Dic_TreasureDeskData);
-            play.Do("click Btn_Ok", "click Btn_GoOn");
+            Assert.Equal(1, G.C_PlayerData.Play.playSaveData.GameSumTrea);
+            Assert.DoesNotContain("[Btn_Into]", play.Do("click Btn_Ok", "show"));
+            play.Do("click Btn_GoOn");
             Assert.Contains("UIMaze_Map", play.Show());
         }
 

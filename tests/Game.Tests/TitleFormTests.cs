@@ -35,6 +35,7 @@ namespace Game.Tests
             Assert.Equal(10, G.C_SetData.MusicVolume);
             Assert.Equal(0.1f, G.C_Audio.MusicVolume, 2);
             Assert.Equal(Enum_Language.tw, G.C_SetData.Language);
+            Assert.Contains("Name: 戰士", play.Do("click btn_NewGame", "show"));
         }
 
         [Fact]
@@ -105,6 +106,7 @@ namespace Game.Tests
         public void NewRunMakesHeroDeckAndTreasuresAndEntersTheCity()
         {
             using Play play = new Play();
+            G.C_PlayerData.Play.playSaveData.HeroGameLevel[1] = 2;
             play.Do("click btn_NewGame", "click Btn_Hero2", "click Btn_SetSeed", "type InpuText 12345", "click Btn_OK");
             Assert.Contains("seedShowText: 12345", play.Show());
             string screen = play.Do("click Btn_Start", "show");
@@ -112,6 +114,7 @@ namespace Game.Tests
             Assert.Contains("HeroName: 法师", screen);
             HeroSaveData hero = JsonConvert.DeserializeObject<HeroSaveData>(play.Save("SaveHero"));
             Assert.Equal(2, hero.m_HeroId);
+            Assert.Equal(0, hero.m_GameHeroLevel);
             Assert.Equal(12345UL, hero.m_IniSeed);
             Assert.False(hero.m_AutoIniSeed);
             Assert.Equal(G.C_CfgData.DataCfg_Hero[2].IniCard.Length, G.C_PlayerData.Desk.Dic_CardsDeskData.Count);

@@ -211,6 +211,7 @@ namespace WELRINOR
             else
             {
                 UpLevel.gameObject.SetActive(false);
+                GameHeroLeve = 0;
             }
 
 

@@ -50,6 +50,21 @@ namespace WELRINOR
                     case (int)Enum_MazeEventState.BossTrea:
                         GetTrea((int)p.Values);
                         break;
+                    case 71:// 升级卡牌
+                        UpCard((CardData)p.Values);
+                        break;
+                    case 72:// 移除卡牌
+                        MazeManager.RemoveCard((CardData)p.Values);
+                        break;
+                    case 73:// 改变卡牌
+                        ChangeCard((CardData)p.Values);
+                        break;
+                    case 74:// 卡牌复制
+                        MazeManager.CopyCard((CardData)p.Values);
+                        break;
+                    case 75:// 卡牌首先
+                        MazeManager.FristCard((CardData)p.Values, ((CardData)p.Values).Frist);
+                        break;
                     default:
                         break;
                 }
@@ -247,6 +262,18 @@ namespace WELRINOR
             //统计数据--本局2 
             Game.C_PlayerData.Play.playSaveData.GameSumCard++;
             Game.C_PlayerData.Play.TryAchieve(2, Game.C_PlayerData.Play.playSaveData.GameSumCard);
+        }
+
+        //改变卡牌:换成一张老祖的卡牌
+        void ChangeCard(CardData carddata)
+        {
+            CardData _changeCard = new CardData();
+            _changeCard.CardCfgId = Game.C_PlayerData.Hero.heroSaveData.m_BossCard[0];
+            Game.C_PlayerData.Hero.heroSaveData.m_BossCard.RemoveAt(0);
+            _changeCard.CardId = carddata.CardId;
+            Game.C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId] = _changeCard;
+            Debug.Log("ChangeCard=" + _changeCard.CardCfgId);
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardChange", _changeCard));
         }
 
         //随机升级一张卡牌

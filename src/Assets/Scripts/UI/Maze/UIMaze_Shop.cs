@@ -26,7 +26,8 @@ namespace WELRINOR
             CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
             CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucecy;
             C_Localization.AllBulitText(gameObject);
-
+            BtnRemoveCard.name = "Btn_Remove";
+            BtnChangeCard.name = "Btn_Change";
             RigisterButtonObjectEvent("Btn_Remove", p =>
             {
                 if (C_PlayerData.Hero.heroSaveData.m_HeroGold >= RemovePrice)

@@ -486,7 +486,7 @@ namespace WELRINOR
         /// 移除卡牌
         /// </summary>
         /// <param name="carddata"></param>
-        void RemoveCard(CardData carddata)
+        public static void RemoveCard(CardData carddata)
         {
             CardData _card = carddata;
             Game.C_PlayerData.Desk.Dic_CardsDeskData.Remove(_card.CardId);
@@ -512,7 +512,7 @@ namespace WELRINOR
         /// </summary>
         /// <param name="carddata"></param>
         /// <param name="FristType"></param>
-        void FristCard(CardData carddata,int  FristType)
+        public static void FristCard(CardData carddata,int  FristType)
         {
             CardData _card;
             _card = new CardData();
@@ -528,7 +528,7 @@ namespace WELRINOR
         /// 卡牌复制
         /// </summary>
         /// <param name="carddata"></param>
-        void CopyCard(CardData carddata)
+        public static void CopyCard(CardData carddata)
         {
             CardData _card;
             _card = new CardData();
@@ -552,8 +552,6 @@ namespace WELRINOR
                 Game.C_PlayerData.Hero.heroSaveData.m_HeroGold -= Game.C_CfgData.DataCfg_Treasure[id].Price;
                 GetTrea(id);
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("GoldUpData", 0));
-                Game.C_PlayerData.Play.playSaveData.GameSumTrea++;
-                Game.C_PlayerData.Play.TryAchieve(3, Game.C_PlayerData.Play.playSaveData.GameSumTrea);
             }
         }
         /// <summary>
