@@ -1,4 +1,5 @@
-// The player's typed commands: show, click, enter, exit, drag, type, wait. Tests run the same commands.
+// Part of the stand-in for the Unity player: the player's typed commands (show, click, enter, exit, drag, type,
+// wait). Tests run the same commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -112,7 +112,6 @@ namespace UnityEngine
         public Component AddComponent(Type type) => StandIn.Add(this, type, false);
 
         public static GameObject FindGameObjectWithTag(string tag) => StandIn.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     }
 
     public class Component : Object
@@ -268,7 +267,7 @@ namespace UnityEngine
     /// <summary>Every transform is a RectTransform; anchoredPosition is the local position's x and y.</summary>
     public class RectTransform : Transform
     {
-        public Vector2 offsetMin, offsetMax;
+        public Vector2 offsetMin;
         public Vector2 anchoredPosition
         {
             get => new Vector2(localPosition.x, localPosition.y);

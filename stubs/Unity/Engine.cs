@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's engine services: Time, Screen, Input, Debug, Application, Resources, renderers,
+// Stand-in for UnityEngine's engine services: Time, Screen, Input, Debug, Application, Resources, WWW, renderers,
 // the camera (screen <-> world by a fixed linear rule), colliders and Physics queries.
 using System;
 using System.Collections.Generic;
@@ -27,7 +27,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
@@ -88,8 +87,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1;
-        [NonSerialized] public string state = "";
-        public void SetBool(string name, bool value) { if (value) state = name; }
+        public void SetBool(string name, bool value) { }
     }
 
     /// <summary>
@@ -117,8 +115,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform => collider?.transform;
     }
 
@@ -184,7 +180,7 @@ namespace UnityEngine
                 if (ok && t0 < best)
                 {
                     best = t0;
-                    hit = new RaycastHit { collider = b, distance = t0, point = origin + direction * t0 };
+                    hit = new RaycastHit { collider = b };
                 }
             }
             return hit.collider != null;

@@ -1,5 +1,5 @@
 // Stand-in for the hybrid Unity.Entities (ComponentSystem, GetEntities, [Inject] groups, GameObjectEntity):
-// every ComponentSystem subclass is created once and runs each frame, UpdateBefore/UpdateAfter respected,
+// every ComponentSystem subclass is created once and runs each frame, UpdateBefore respected,
 // while one of its groups has entities (or before it has asked for any), as Unity's ShouldRunSystem does.
 using System;
 using System.Collections.Generic;
@@ -12,8 +12,6 @@ namespace Unity.Entities
     [AttributeUsage(AttributeTargets.Field)] public class InjectAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class UpdateBeforeAttribute : Attribute { public readonly Type SystemType; public UpdateBeforeAttribute(Type t) { SystemType = t; } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class UpdateAfterAttribute : Attribute { public readonly Type SystemType; public UpdateAfterAttribute(Type t) { SystemType = t; } }
 
     /// <summary>Makes its GameObject an entity while it is enabled.</summary>
     public class GameObjectEntity : MonoBehaviour
@@ -114,13 +112,6 @@ namespace Unity.Entities
                         {
                             types.Remove(t);
                             types.Insert(types.IndexOf(b.SystemType), t);
-                            moved = true;
-                        }
-                    foreach (UpdateAfterAttribute a in t.GetCustomAttributes<UpdateAfterAttribute>())
-                        if (types.IndexOf(a.SystemType) > types.IndexOf(t))
-                        {
-                            types.Remove(t);
-                            types.Insert(types.IndexOf(a.SystemType) + 1, t);
                             moved = true;
                         }
                 }

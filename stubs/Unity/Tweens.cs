@@ -9,7 +9,7 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InOutElastic, OutBack, InOutQuad, OutQuad }
+    public enum Ease { InOutElastic }
 
     public class Tween
     {
@@ -93,7 +93,7 @@ namespace UnityEngine
 
     public static class iTween
     {
-        public enum EaseType { linear, easeInOutQuad, easeOutBack, spring }
+        public enum EaseType { linear }
 
         public static void ScaleTo(GameObject go, Vector3 scale, float time) => Scale(go, scale, time);
         static Tweener Scale(GameObject go, Vector3 scale, float time) =>

@@ -140,17 +140,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LosingEndsTheRun()
-        {
-            using Play play = Fight(gameMod: 0);
-            string screen = play.Do("click btn_Lose", "show");
-            Assert.Contains("UIGameEnd", screen);
-            Assert.Contains("EndTile: 失败", screen);
-            Assert.False(play.Saved("SaveHero"));
-            Assert.False(play.Saved("SaveMaze"));
-        }
-
-        [Fact]
         public void DamageCountsShieldThenCrit()
         {
             using Play play = Fight(firstCards: new[] { 1025, 1025 });

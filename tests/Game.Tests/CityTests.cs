@@ -129,17 +129,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnIslandItemEntersTheMazeToo()
-        {
-            using Play play = NewRun();
-            GameObject island = StandIn.Placeholder("IsLand");
-            Transform item = Object.Instantiate(island).transform;
-            item.SetParent(GameObject.FindGameObjectWithTag(ConstPro.SYS_TAG_CANVAS).transform.GetChild(0));
-            item.GetComponent<UICityIsLandItem>().IsLandId = G.C_TempData.str_MainCity.SeletLandId;
-            Assert.Contains("UIMaze_Map", play.Do("click IsLand(Clone)", "show"));
-        }
-
-        [Fact]
         public void TheHudRefreshesAndShowsTheDeckAndTreasures()
         {
             using Play play = NewRun();

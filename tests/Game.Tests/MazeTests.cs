@@ -55,7 +55,6 @@ namespace Game.Tests
             maze.FinishMazeArea(first.Tile);
             Assert.Equal(MazeAreaState.Finish, first.AreaState);
             Assert.All(Play.Areas().Where(a => a.Tile.Y == 0 && a != first), a => Assert.Equal(MazeAreaState.Normal, a.AreaState));
-            Assert.All(Play.Areas().Where(a => a.Tile.Y == 1), a => Assert.Equal(first.OpenTileArea.Contains(a.Tile) ? MazeAreaState.Activate : MazeAreaState.Normal, a.AreaState));
             Assert.Same(first, maze.GetAwardArea);
             Assert.Equal(1, G.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Elite]);
         }

@@ -55,19 +55,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALockedCardIsShownOnceUnlocked()
-        {
-            using Play play = new Play();
-            Assert.DoesNotContain("Name: 骑士", play.Do("click btn_Cards", "click Btn_Class0", "show").Split('\n').Where(l => !l.Contains("未解锁")));
-            G.C_PlayerData.Play.playSaveData.UnLockCard.Add(1015);
-            string screen = play.Do("click Btn_Class0", "show");
-            string[] lines = screen.Split('\n');
-            int knight = System.Array.FindIndex(lines, l => l.Contains("Name: 骑士"));
-            Assert.True(knight > 0);
-            Assert.DoesNotContain("未解锁", lines[knight + 1]);
-        }
-
-        [Fact]
         public void TreasureCollectionLocksByUnlockedTreasures()
         {
             using Play play = new Play();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace WELRINOR
@@ -9,17 +8,17 @@ namespace WELRINOR
     /// </summary>
     public class UIManager
     {
-        private const string PATH_R_UIPrefab = "UIPrefab/";
         private Dictionary<string, BaseUIForm> _DicALLUIForms = new Dictionary<string, BaseUIForm>();
         private Dictionary<string, BaseUIForm> _DicCurrentShowUIForms = new Dictionary<string, BaseUIForm>();
         private Stack<BaseUIForm> _StaCurrentUIForms = new Stack<BaseUIForm>();
 
         public void ShowUIForms(string uiFormName)
         {
-            if (!_DicALLUIForms.TryGetValue(uiFormName, out BaseUIForm baseUIForm) || baseUIForm == null)
+            if (!_DicALLUIForms.ContainsKey(uiFormName))
             {
-                baseUIForm = LoadUIForm(uiFormName);
+                LoadUIForm(uiFormName);
             }
+            BaseUIForm baseUIForm = _DicALLUIForms[uiFormName];
             switch (baseUIForm.CurrentUIType.UIForms_ShowMode)
             {
                 case UIFormShowMode.Normal:
@@ -43,7 +42,8 @@ namespace WELRINOR
 
         public void CloseUIForms(string uiFormName)
         {
-            if (!_DicALLUIForms.TryGetValue(uiFormName, out BaseUIForm baseUIForm) || baseUIForm == null) return;
+            if (!_DicALLUIForms.ContainsKey(uiFormName)) return;
+            BaseUIForm baseUIForm = _DicALLUIForms[uiFormName];
             switch (baseUIForm.CurrentUIType.UIForms_ShowMode)
             {
                 case UIFormShowMode.Normal:
@@ -56,7 +56,13 @@ namespace WELRINOR
                     break;
                 case UIFormShowMode.ReverseChange:
                     if (!_StaCurrentUIForms.Contains(baseUIForm)) return;
-                    _StaCurrentUIForms = new Stack<BaseUIForm>(_StaCurrentUIForms.Where(item => item != baseUIForm).Reverse());
+                    Stack<BaseUIForm> staTemp = new Stack<BaseUIForm>();
+                    while (_StaCurrentUIForms.Count > 0)
+                    {
+                        BaseUIForm item = _StaCurrentUIForms.Pop();
+                        if (item != baseUIForm) staTemp.Push(item);
+                    }
+                    while (staTemp.Count > 0) _StaCurrentUIForms.Push(staTemp.Pop());
                     break;
             }
             baseUIForm.gameObject.SetActive(false);
@@ -72,15 +78,13 @@ namespace WELRINOR
             _StaCurrentUIForms.Clear();
         }
 
-        private BaseUIForm LoadUIForm(string uiFormName)
+        private void LoadUIForm(string uiFormName)
         {
             Transform canvas = GameObject.FindGameObjectWithTag(ConstPro.SYS_TAG_CANVAS).transform;
-            GameObject goCloneUIPrefabs = Game.C_Resource.LoadAsset(PATH_R_UIPrefab + uiFormName, true);
+            GameObject goCloneUIPrefabs = Game.C_Resource.LoadAsset(ConstPro.PATH_R_UIPrefab + uiFormName, true);
             goCloneUIPrefabs.name = uiFormName;
             goCloneUIPrefabs.transform.SetParent(canvas, false);
-            BaseUIForm baseUIForm = (BaseUIForm)goCloneUIPrefabs.GetComponent(typeof(BaseUIForm).Assembly.GetType("WELRINOR." + uiFormName));
-            _DicALLUIForms[uiFormName] = baseUIForm;
-            return baseUIForm;
+            _DicALLUIForms[uiFormName] = (BaseUIForm)goCloneUIPrefabs.GetComponent(typeof(BaseUIForm).Assembly.GetType("WELRINOR." + uiFormName));
         }
     }
 }

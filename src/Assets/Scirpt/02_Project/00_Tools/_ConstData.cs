@@ -49,6 +49,7 @@ namespace WELRINOR
 
 		//公用路径
 		public const string PATH_R_CANVAS = "UIPrefab/Canvas";
+		public const string PATH_R_UIPrefab = "UIPrefab/";
 		public const string PATH_R_FORM = "01_Config/UIForm/UIFormsConfigInfo";
 		public const string PATH_R_CfgData = "01_Config/CfgTable/";
 		public const string PATH_R_Font = "Font/SIMHEI";

@@ -10,10 +10,7 @@ namespace WELRINOR
     {
         public string GetText(int textId)
         {
-            if (!Game.C_CfgData.DataCfg_Language.TryGetValue(textId, out Cfg_Language data))
-            {
-                return "#" + textId;
-            }
+            Cfg_Language data = Game.C_CfgData.DataCfg_Language[textId];
             switch (Game.C_SetData.Language)
             {
                 case Enum_Language.en: return data.en;

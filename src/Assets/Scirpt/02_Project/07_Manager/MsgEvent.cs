@@ -9,30 +9,30 @@ namespace WELRINOR
     /// </summary>
     public class MsgEvent
     {
-        private Dictionary<Enum_EvenKey, List<DelMessageDelivery>> _dicMessages = new Dictionary<Enum_EvenKey, List<DelMessageDelivery>>();
+        private Dictionary<Enum_EvenKey, List<DelMessageDelivery>> _DicMessages = new Dictionary<Enum_EvenKey, List<DelMessageDelivery>>();
 
         public void AddMsgListener(Enum_EvenKey messageType, DelMessageDelivery handler)
         {
-            if (!_dicMessages.ContainsKey(messageType))
+            if (!_DicMessages.ContainsKey(messageType))
             {
-                _dicMessages.Add(messageType, new List<DelMessageDelivery>());
+                _DicMessages.Add(messageType, new List<DelMessageDelivery>());
             }
-            _dicMessages[messageType].Add(handler);
+            _DicMessages[messageType].Add(handler);
         }
 
         public void RemoveMsgListener(Enum_EvenKey messageType, DelMessageDelivery handler)
         {
-            if (_dicMessages.ContainsKey(messageType))
+            if (_DicMessages.ContainsKey(messageType))
             {
-                _dicMessages[messageType].Remove(handler);
+                _DicMessages[messageType].Remove(handler);
             }
         }
 
         public void SendMessage(Enum_EvenKey messageType, KeyValuesUpdate kv)
         {
-            if (_dicMessages.TryGetValue(messageType, out List<DelMessageDelivery> handlers))
+            if (_DicMessages.ContainsKey(messageType))
             {
-                foreach (DelMessageDelivery handler in handlers.ToArray())
+                foreach (DelMessageDelivery handler in _DicMessages[messageType].ToArray())
                 {
                     handler(kv);
                 }
@@ -44,7 +44,7 @@ namespace WELRINOR
         /// </summary>
         public void ClearALLMsgListener()
         {
-            _dicMessages.Clear();
+            _DicMessages.Clear();
         }
     }
 

@@ -43,10 +43,6 @@ namespace WELRINOR
         /// </summary>
         public int RandUesSeed(int min, int max)
         {
-            if (max <= min)
-            {
-                return min;
-            }
             return min + (int)(UesSeed() % (ulong)(max - min));
         }
 

@@ -12,15 +12,16 @@ namespace WELRINOR
 
         public GameObject LoadAsset(string path, bool isCache)
         {
-            if (!_DicCache.TryGetValue(path, out GameObject prefab) || prefab == null)
+            if (!_DicCache.ContainsKey(path))
             {
-                prefab = Resources.Load<GameObject>(path);
-                if (isCache)
+                GameObject prefab = Resources.Load<GameObject>(path);
+                if (!isCache)
                 {
-                    _DicCache[path] = prefab;
+                    return Object.Instantiate(prefab);
                 }
+                _DicCache.Add(path, prefab);
             }
-            return Object.Instantiate(prefab);
+            return Object.Instantiate(_DicCache[path]);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace WELRINOR
             //构建卡牌列表
             C_MsgEvent.AddMsgListener(Enum_EvenKey.CardUpDesk, p =>
             {
-                switch (int.Parse(p.Key))
+                switch ((int)System.Enum.Parse(typeof(Enum_CardUpDeskType), p.Key))
                 {
                     case 0:
                     {

@@ -96,23 +96,23 @@ namespace WELRINOR
                         break;
                     case 7:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpCard).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.UpCard.ToString(), (int)p.Values));
                         break;
                     case 8://所有卡牌升级
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpAll).ToString(), 0));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.UpAll.ToString(), 0));
                         break;
                     case 9:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.DeleteCard).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.DeleteCard.ToString(), (int)p.Values));
                         break;
                     case 10:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.Deleteall).ToString(), 0));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.Deleteall.ToString(), 0));
                         break;
                     case 11:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.RondCopy).ToString(), 0));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.RondCopy.ToString(), 0));
                         break;
                     case 12:
                         GetTrea((int)p.Values);
@@ -125,23 +125,23 @@ namespace WELRINOR
                         break;
                     case 15:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpAttCard).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.UpAttCard.ToString(), (int)p.Values));
                         break;
                     case 16:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.AddCard).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.AddCard.ToString(), (int)p.Values));
                         break;
                     case 17:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.ReversalPolarity).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.ReversalPolarity.ToString(), (int)p.Values));
                         break;
                     case 18:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.RondAttUpCard).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.RondAttUpCard.ToString(), (int)p.Values));
                         break;
                     case 19:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.RondCost).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.RondCost.ToString(), (int)p.Values));
                         break;
                     case 20:
                         Game.C_PlayerData.Hero.heroSaveData.m_HeroBatleAtt[(Enum_HeroBattleAtt)p.Values]++;
@@ -158,11 +158,11 @@ namespace WELRINOR
                         break;
                     case 24:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpCardOne).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.UpCardOne.ToString(), (int)p.Values));
                         break;
                     case 25:
                         Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.ChangeCardOne).ToString(), (int)p.Values));
+                        Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.ChangeCardOne.ToString(), (int)p.Values));
                         break;
                     case 70:// 购买卡牌
                         BuyCard((CardData)p.Values);
@@ -604,31 +604,31 @@ namespace WELRINOR
                     switch (Game.C_CfgData.DataCfg_Treasure[_id].TriggerType)
                     {
                         case 1:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpAttCard).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.UpAttCard.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 2:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.AddCard).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.AddCard.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 3:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.ReversalPolarity).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.ReversalPolarity.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 4:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.RondAttUpCard).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.RondAttUpCard.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 5:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.DeleteCard).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.DeleteCard.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 6:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpCard).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.UpCard.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 7:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpAll).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.UpAll.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 8:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.Deleteall).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.Deleteall.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                         case 9:
-                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.RondCopy).ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
+                            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(Enum_CardUpDeskType.RondCopy.ToString(), Game.C_CfgData.DataCfg_Treasure[_id].TriggerType));
                             break;
                     }
                 }else if(Game.C_CfgData.DataCfg_Treasure[_id].TriggerType <= 20)
