@@ -11,19 +11,18 @@ namespace Player
         public static void Register()
         {
             StandIn.Scenes[0] = () => new GameObject("GameStart").AddComponent<GameStart>();
-            StandIn.Scenes[1] = () => Scene<LogonManager>();
-            StandIn.Scenes[2] = () => Scene<CityManager>();
-            StandIn.Scenes[3] = () => Scene<MazeManager>();
+            StandIn.Scenes[1] = () => Scene("LogonManager").AddComponent<LogonManager>();
+            StandIn.Scenes[2] = () => Scene("CityManager").AddComponent<CityManager>();
+            StandIn.Scenes[3] = () => Scene("MazeManager").AddComponent<MazeManager>();
             StandIn.Scenes[4] = Battle;
         }
 
-        /// <summary>Every scene: a canvas and a UI camera, then the scene's manager.</summary>
-        static T Scene<T>() where T : Component
+        /// <summary>Every scene: a canvas and a UI camera, then the object of the scene's manager.</summary>
+        static GameObject Scene(string manager)
         {
             new GameObject("Canvas") { tag = ConstPro.SYS_TAG_CANVAS }.AddComponent<Canvas>();
             new GameObject("UICamera") { tag = ConstPro.SYS_TAG_CameraUI }.AddComponent<Camera>();
-            GameObject manager = new GameObject(typeof(T).Name);
-            return typeof(T) == typeof(Transform) ? (T)(Component)manager.transform : manager.AddComponent<T>();
+            return new GameObject(manager);
         }
 
         /// <summary>Blank prefabs: units, skills and bullets carry a unit box collider; walls are looks only.</summary>
@@ -76,8 +75,7 @@ namespace Player
             EvenTriggerData evenTrigger = trigger.AddComponent<EvenTriggerData>();
             trigger.AddComponent<GameObjectEntity>();
 
-            GameObject manager = Scene<Transform>().gameObject;
-            manager.name = "BootstrapManager";
+            GameObject manager = Scene("BootstrapManager");
             manager.SetActive(false);
             BootstrapManager bootstrap = manager.AddComponent<BootstrapManager>();
             bootstrap.UnitSpawnData = unitSpawn;

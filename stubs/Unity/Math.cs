@@ -161,7 +161,7 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 
-    /// <summary>Seedable random numbers.</summary>
+    /// <summary>Random numbers.</summary>
     public static class Random
     {
         static System.Random rng = new System.Random();

@@ -95,13 +95,10 @@ namespace UnityEngine
     {
         public enum EaseType { linear }
 
-        public static void ScaleTo(GameObject go, Vector3 scale, float time) => Scale(go, scale, time);
-        static Tweener Scale(GameObject go, Vector3 scale, float time) =>
-            DOTween.To(go, () => go.transform.localScale, v => go.transform.localScale = v, scale, time);
+        public static void ScaleTo(GameObject go, Vector3 scale, float time) => go.transform.DOScale(scale, time);
         public static void ScaleTo(GameObject go, Hashtable args) =>
-            Scale(go, (Vector3)args["scale"], Convert.ToSingle(args["time"] ?? 1f)).SetDelay(Convert.ToSingle(args["delay"] ?? 0f));
-        public static void ScaleFrom(GameObject go, Vector3 scale, float time) =>
-            DOTween.To(go, () => go.transform.localScale, v => go.transform.localScale = v, scale, time).From();
+            go.transform.DOScale((Vector3)args["scale"], Convert.ToSingle(args["time"] ?? 1f)).SetDelay(Convert.ToSingle(args["delay"] ?? 0f));
+        public static void ScaleFrom(GameObject go, Vector3 scale, float time) => go.transform.DOScale(scale, time).From();
         public static void MoveTo(GameObject go, Vector3 position, float time) =>
             DOTween.To(go, () => go.transform.position, v => go.transform.position = v, position, time);
         public static void RotateFrom(GameObject go, Vector3 euler, float time) =>
