@@ -192,6 +192,10 @@ namespace WELRINOR
             {
                 Destroy(item.gameObject);
             }
+            foreach (Transform item in m_MazeAreaPointCanvas)
+            {
+                Destroy(item.gameObject);
+            }
             Debug.Log("关闭迷宫地图区域 ");
         }
     }

@@ -256,6 +256,10 @@ namespace WELRINOR
                             flag = true;
                         }
                     }
+                    if (!flag)
+                    {
+                        return false;
+                    }
                 }
                 //金钱判定
                 if (Con[i] == 5 && Game.C_PlayerData.Hero.heroSaveData.m_HeroGold < Con[i + 1])

@@ -115,6 +115,26 @@ namespace Game.Tests
             Assert.Contains("[Bnt_2 (off)]", screen);
             Assert.Contains("[Bnt_3]", screen);
             Assert.DoesNotContain("Bnt_4 (off)", screen);
+
+            G.C_CfgData.DataCfg_MazeEven[2].ContGold_2 = new[] { 1, 0, 3, 0 };
+            G.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEven, new KeyValuesUpdate("UpData", 2));
+            Assert.Contains("[Bnt_2 (off)]", play.Do("wait 0.5", "show"));
+        }
+
+        [Fact]
+        public void AnEventAreaShowsAnEventOfTheHerosClass()
+        {
+            using Play play = Maze();
+            foreach (Cfg_MazeEven even in G.C_CfgData.DataCfg_MazeEven.Values) even.Class = 1;
+            G.C_CfgData.DataCfg_MazeEven[1].Class = 2;
+            G.C_CfgData.DataCfg_Hero[1].Class = 2;
+            play.Enter(7);
+            Assert.Contains("MazeEvenName: 流浪商人", play.Show());
+
+            using Play other = Maze();
+            foreach (Cfg_MazeEven even in G.C_CfgData.DataCfg_MazeEven.Values) even.Class = 3;
+            other.Enter(7);
+            Assert.Contains("UIMaze_MazeEven", other.Show());
         }
 
         [Fact]
@@ -339,6 +359,7 @@ namespace Game.Tests
                 G.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(key.ToString(), 0));
                 play.Do("wait 0.5", key == 1 || key == 4 ? "click CardRemovePrefab(Clone) 1" : "click CardPrefab(Clone) 1", confirm);
             }
+            play.Do("click btn_Desk", "click CardPrefab(Clone) 1", "click Btn_Closed", "click Btn_Ok");
             Edit(0, "click Btn_Closed");
             Assert.Equal(cfg, First().CardCfgId);
             Edit(0);

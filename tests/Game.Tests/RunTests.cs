@@ -53,6 +53,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLastLevelsCardIsShownOnce()
+        {
+            using Play play = Fight();
+            G.C_PlayerData.Play.playSaveData.HeroExp[1] = 1450;
+            play.Do("click btn_Lose", "click Btn_GoOn", "wait 3", "click Btn_Get", "wait 3");
+            Assert.Contains("[Btn_Return]", play.Show());
+        }
+
+        [Fact]
         public void ATypedSeedGainsNoExp()
         {
             using Play play = new Play(gameMod: 0);

@@ -21,6 +21,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTablesReadTheSameUnderACommaLocale()
+        {
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using Play play = new Play();
+                Assert.Equal(0.05f, WELRINOR.Game.C_CfgData.DataCfg_Entity[101].Crit);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void QuitKeepsTheSavesInTheDemo()
         {
             using Play play = new Play();

@@ -274,10 +274,15 @@ namespace WELRINOR
       for (int i = 0; i < cfgArea.MazeEven.Length; i++)
       {
         if (Game.C_CfgData.DataCfg_MazeEven[  cfgArea.MazeEven[i]]. Class == 0 
-          || Game.C_PlayerData.Hero.heroSaveData.m_HeroId == Game.C_CfgData.DataCfg_MazeEven[  cfgArea.MazeEven[i]].Class)
+          || Game.C_CfgData.DataCfg_Hero[Game.C_PlayerData.Hero.heroSaveData.m_HeroId].Class == Game.C_CfgData.DataCfg_MazeEven[  cfgArea.MazeEven[i]].Class)
         {
           eventCfgIds.Add(cfgArea.MazeEven[i]);
         }
+      }
+      //无本职业可用事件时, 取本区域全部事件
+      if (eventCfgIds.Count == 0)
+      {
+        eventCfgIds.AddRange(cfgArea.MazeEven);
       }
 
       //未知事件

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace WELRINOR
@@ -196,9 +197,9 @@ namespace WELRINOR
                 ++num;
                 cfgCard.PlaneMove_X = int.Parse(strArray1[num]);
                 ++num;
-                cfgCard.Plane_X = float.Parse(strArray1[num]);
+                cfgCard.Plane_X = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
-                cfgCard.Plane_Z = float.Parse(strArray1[num]);
+                cfgCard.Plane_Z = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
                 this.DataCfg_Card.Add(cfgCard.Id, cfgCard);
             }
@@ -260,9 +261,9 @@ namespace WELRINOR
                 ++num;
                 cfgEntity.Target = Array.ConvertAll<string, int>(strArray1[num].Split('|'), new Converter<string, int>(int.Parse));
                 ++num;
-                cfgEntity.CoolDown = float.Parse(strArray1[num]);
+                cfgEntity.CoolDown = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
-                cfgEntity.Life = float.Parse(strArray1[num]);
+                cfgEntity.Life = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
                 cfgEntity.Ammo = Array.ConvertAll<string, int>(strArray1[num].Split('|'), new Converter<string, int>(int.Parse));
                 ++num;
@@ -270,19 +271,19 @@ namespace WELRINOR
                 ++num;
                 cfgEntity.HP = int.Parse(strArray1[num]);
                 ++num;
-                cfgEntity.Crit = float.Parse(strArray1[num]);
+                cfgEntity.Crit = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
-                cfgEntity.LifeSteal = float.Parse(strArray1[num]);
+                cfgEntity.LifeSteal = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
                 cfgEntity.Att_Type = Array.ConvertAll<string, int>(strArray1[num].Split('|'), new Converter<string, int>(int.Parse));
                 ++num;
                 cfgEntity.Att_Val = Array.ConvertAll<string, int>(strArray1[num].Split('|'), new Converter<string, int>(int.Parse));
                 ++num;
-                cfgEntity.Speed = float.Parse(strArray1[num]);
+                cfgEntity.Speed = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
-                cfgEntity.RangeX = float.Parse(strArray1[num]);
+                cfgEntity.RangeX = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
-                cfgEntity.RangeZ = float.Parse(strArray1[num]);
+                cfgEntity.RangeZ = float.Parse(strArray1[num], CultureInfo.InvariantCulture);
                 ++num;
                 cfgEntity.SubEntity = Array.ConvertAll<string, int>(strArray1[num].Split('|'), new Converter<string, int>(int.Parse));
                 ++num;

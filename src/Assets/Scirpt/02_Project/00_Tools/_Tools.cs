@@ -102,7 +102,7 @@ namespace WELRINOR
         //获取奖励物品
         public static List<Award_item> GetAward_item(int id)
         {
-            Awarddata award = new Awarddata();
+            Awarddata award = GetAwarddata(id);
             List<Award_item> result = new List<Award_item>();
             if (award.type == "Rand")
             {
@@ -137,7 +137,7 @@ namespace WELRINOR
         //按权重抽取物品
         private static Award_item WightItem(int id)
         {
-            Awarddata award = new Awarddata();
+            Awarddata award = GetAwarddata(id);
             int rand = Random.Range(0, 10000);
             for (int i = 0; i < award.List_Award_Item.Count; i++)
             {
@@ -156,6 +156,24 @@ namespace WELRINOR
                 rand -= item.rand;
             }
             return award.List_Award_Item[award.List_Award_Item.Count - 1];
+        }
+
+        //按id读取奖励表
+        private static Awarddata GetAwarddata(int id)
+        {
+            Cfg_Award cfg = Game.C_CfgData.DataCfg_Award[id];
+            Awarddata award = new Awarddata { id = cfg.Id, icon = cfg.icon, tile = cfg.tile, type = cfg.Type };
+            int[] rands = { cfg.rand1, cfg.rand2, cfg.rand3, cfg.rand4, cfg.rand5, cfg.rand6, cfg.rand7, cfg.rand8 };
+            int[] items = { cfg.award_id1, cfg.award_id2, cfg.award_id3, cfg.award_id4, cfg.award_id5, cfg.award_id6, cfg.award_id7, cfg.award_id8 };
+            int[] nums = { cfg.num1, cfg.num2, cfg.num3, cfg.num4, cfg.num5, cfg.num6, cfg.num7, cfg.num8 };
+            for (int i = 0; i < rands.Length; i++)
+            {
+                if (rands[i] > 0)
+                {
+                    award.List_Award_Item.Add(new Award_item { rand = rands[i], item_id = items[i], num = nums[i] });
+                }
+            }
+            return award;
         }
     }
 }

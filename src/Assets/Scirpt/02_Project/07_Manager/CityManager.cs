@@ -155,7 +155,7 @@ namespace WELRINOR
     Game.C_CfgData.DataCfg_Treasure[Id].AttVal[j];
                 }
             }
-            for (int j = 0; j < Game.C_CfgData.DataCfg_Treasure[Id].AttType.Length; j++)
+            for (int j = 0; j < Game.C_CfgData.DataCfg_Treasure[Id].BattleAttType.Length; j++)
             {
                 if (Game.C_CfgData.DataCfg_Treasure[Id].BattleAttType[j] != 0)
                 {

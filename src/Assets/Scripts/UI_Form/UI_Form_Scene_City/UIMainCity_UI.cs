@@ -48,6 +48,14 @@ namespace WELRINOR
                     StartBtn.gameObject.SetActive(false);
                     ShowDialogue(802);
                     List<CardData> cards = ((AreaAwardData)p.Values).Cards;
+                    foreach (Transform item in CardsAddPanel)
+                    {
+                        Destroy(item.gameObject);
+                    }
+                    foreach (Transform item in CardsBasePanel)
+                    {
+                        Destroy(item.gameObject);
+                    }
                     for (int i = 0; i < 3; i++)
                     {
                         Transform card = Instantiate(CardPrefab);

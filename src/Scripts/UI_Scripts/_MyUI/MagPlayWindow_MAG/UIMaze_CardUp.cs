@@ -68,6 +68,7 @@ namespace WELRINOR
                     GameObject daleObj = CardPanel.transform.GetChild(i).gameObject;
                     Destroy(daleObj);
                 }
+                Btn_OK.gameObject.SetActive(true);
 
                 if (p.Key == "CardUpShow")
                 {

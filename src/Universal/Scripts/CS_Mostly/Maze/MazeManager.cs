@@ -244,11 +244,11 @@ namespace WELRINOR
             {
                 Game.C_PlayerData.Hero.heroSaveData.m_HeroHp = Game.C_PlayerData.Hero.heroSaveData.m_HeroHpMax;
             }
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("HpUpData", 0));
             if (Game.C_PlayerData.Hero.heroSaveData.m_HeroHp<=0)
             {
                 Game.C_PlayerData.Hero.heroSaveData.m_HeroHp = 1;
             }
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("HpUpData", 0));
             Debug.Log("m_HeroHp=" + Game.C_PlayerData.Hero.heroSaveData.m_HeroHp + " m_HeroHpMax=" + Game.C_PlayerData.Hero.heroSaveData.m_HeroHpMax);
         }
         /// <summary>
@@ -587,7 +587,7 @@ namespace WELRINOR
                 Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[(Enum_HeroMazeAtt)Game.C_CfgData.DataCfg_Treasure[_id].AttType[i]] += 
                     Game.C_CfgData.DataCfg_Treasure[_id].AttVal[i];
             }
-            for (int i = 0; i < Game.C_CfgData.DataCfg_Treasure[_id].AttType.Length; i++)
+            for (int i = 0; i < Game.C_CfgData.DataCfg_Treasure[_id].BattleAttType.Length; i++)
             {
                 if (Game.C_CfgData.DataCfg_Treasure[_id].BattleAttType[i] == 0)
                 {

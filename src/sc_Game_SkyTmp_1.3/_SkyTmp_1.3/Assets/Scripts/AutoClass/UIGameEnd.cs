@@ -215,6 +215,7 @@ namespace WELRINOR
             if (level >= levelarray.Length - 1)//满级
             {
                 expPlane.gameObject.SetActive(false);
+                expData.AddExp = 0;
             }
             else
             {

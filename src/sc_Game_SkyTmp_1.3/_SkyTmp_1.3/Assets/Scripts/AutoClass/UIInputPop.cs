@@ -28,9 +28,8 @@ namespace WELRINOR
 
             RigisterButtonObjectEvent("Btn_OK", p =>
             {
-                if (InpuText.text != string.Empty)
+                if (UInt64.TryParse(InpuText.text.Replace("-",string.Empty), out ulong Seed))
                 {
-                    ulong Seed = UInt64.Parse(InpuText.text.Replace("-",string.Empty));
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("SetSeed", Seed));
                 }
 
