@@ -107,7 +107,7 @@ namespace WELRINOR
 			//筛选卡片
 			for (int i = 0; i < BossCard.Length; i++) {
 				Cfg_Card card = Game.C_CfgData.DataCfg_Card [BossCard [i]];
-				if (card.Class != 0 && Game.C_PlayerData.Hero.heroSaveData.m_HeroId != card.Class) {
+				if (card.Class != 0 && Game.C_CfgData.DataCfg_Hero [Game.C_PlayerData.Hero.heroSaveData.m_HeroId].Class != card.Class) {
 					continue;
 				}
 				if (card.Lock == 1 && !Game.C_PlayerData.Play.playSaveData.UnLockCard.Contains (BossCard [i])) {
@@ -140,7 +140,7 @@ namespace WELRINOR
 			}
 			for (int i = 0; i < cardbase.Length; i++) {
 				Cfg_Card card = Game.C_CfgData.DataCfg_Card [cardbase [i]];
-				if (card.Class != 0 && Game.C_PlayerData.Hero.heroSaveData.m_HeroId != card.Class) {
+				if (card.Class != 0 && Game.C_CfgData.DataCfg_Hero [Game.C_PlayerData.Hero.heroSaveData.m_HeroId].Class != card.Class) {
 					continue;
 				}
 				if (card.Lock == 1 && !Game.C_PlayerData.Play.playSaveData.UnLockCard.Contains (cardbase [i])) {
