@@ -157,6 +157,7 @@ namespace Game.Tests
         public void DeathAndKillTriggersFire()
         {
             using Play play = Fight(2, treasure: 125, firstCards: new[] { 1001 });
+            Play.Find<EntityTriggerData>().Single(t => t.GetComponent<EntityBaseData>().CfgId == 425).TriggerDialogue.Add(1);
             EntityBaseData victim = Units(-1)[0];
             victim.GetComponent<EntityUnderFireData>().Hp = 1;
             int goblins = Units(-1).Count(u => u.CfgId == 111);
@@ -164,6 +165,45 @@ namespace Game.Tests
             Assert.False(victim);
             Assert.True(Units(-1).Count(u => u.CfgId == 111) > goblins);
             Assert.True(Player.M_Mana > 3 - 2);
+            Assert.Contains("Des: 谁敢闯入我的领地!", play.Show());
+        }
+
+        [Fact]
+        public void PartsThatStayAfterDeathOutliveTheirUnit()
+        {
+            using Play play = Fight(firstCards: new[] { 1002 });
+            G.C_CfgData.DataCfg_Entity[101].SubEntity = new[] { 400, 400 };
+            G.C_CfgData.DataCfg_Entity[400].DeadUp = 1;
+            play.Do(Drag(1002, 1100, 540));
+            int parts = Play.Find<EntityBaseData>().Count(u => u.CfgId == 400);
+            Units(1)[0].GetComponent<EntityUnderFireData>().Hp = 0;
+            play.Do("wait 1");
+            Assert.Equal(1, Units(1).Length);
+            Assert.Equal(parts, Play.Find<EntityBaseData>().Count(u => u.CfgId == 400));
+        }
+
+        [Fact]
+        public void DrawingOrStealingFromAnEmptyDeckGivesTheBaseCardAtItsSetCost()
+        {
+            using Play play = Fight(firstCards: new[] { 1006, 1006 });
+            Player.M_List_Cards_Desk.Clear();
+            G.C_CfgData.DataCfg_Entity[206].Attack_Val_2 = 100;
+            play.Do(Drag(1006, 1100, 540));
+            Assert.Equal((Player.M_BaseCard, -G.C_CfgData.DataCfg_Card[Player.M_BaseCard].Cost), (Player.M_List_Cards_Hand.Last().CfgId, Player.M_List_Cards_Hand.Last().AddCost));
+            Enemy.M_List_Cards_Desk.Clear();
+            G.C_CfgData.DataCfg_Entity[206].AttackType = 207;
+            play.Do(Drag(1006, 1100, 540));
+            Assert.Equal((Enemy.M_BaseCard, -G.C_CfgData.DataCfg_Card[Enemy.M_BaseCard].Cost), (Player.M_List_Cards_Hand.Last().CfgId, Player.M_List_Cards_Hand.Last().AddCost));
+        }
+
+        [Fact]
+        public void GivingTheHandAwayLeavesOnlyTheNewCardsShown()
+        {
+            using Play play = Fight(firstCards: new[] { 1006 });
+            G.C_CfgData.DataCfg_Entity[206].AttackType = 206;
+            G.C_CfgData.DataCfg_Entity[206].Attack_Val_1 = -2;
+            play.Do(Drag(1006, 1100, 540), "wait 10");
+            Assert.Empty(StandIn.Errors);
         }
 
         [Fact]

@@ -137,7 +137,8 @@ namespace WELRINOR
                 Cfg_Card _CardData_1 = Game.C_CfgData.DataCfg_Card[skillData.Bless];
                 for (int i = 0; i < _CardData_1.Entity.Length; i++)
                 {
-                    _list.Add(_CardData_1.Entity[i]);
+                    if (_CardData_1.Entity[i] != 0)
+                        _list.Add(_CardData_1.Entity[i]);
                 }
             }
             if (_list.Count != 0)

@@ -99,7 +99,7 @@ namespace WELRINOR
                             {
                                 if (go.BaseData.Carp == 1)
                                 {
-                                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.Dialogue, new KeyValuesUpdate("ShowDialogue", go.EntityTrigger.TriggerDialogue[1]));
+                                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.Dialogue, new KeyValuesUpdate("ShowDialogue", go.EntityTrigger.TriggerDialogue[go.EntityTrigger.TriggerDialogue.Count - 1]));
                                 }
                                 else
                                 {

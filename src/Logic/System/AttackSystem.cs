@@ -637,8 +637,8 @@ namespace WELRINOR
             else
             {
                 CardTempData.Carp = item.EntityBase.Carp;
-                ChangeCardAtt(CardTempData, item, true);
                 CardTempData.CfgId = Game.C_TempData.Battle.List_Player[Carp].M_BaseCard;
+                ChangeCardAtt(CardTempData, item, true);
                 CardTempData.Type = Game.C_CfgData.DataCfg_Card[CardTempData.CfgId].Type;
 
                 Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Add(CardTempData);
@@ -840,7 +840,10 @@ namespace WELRINOR
                 }
                 else
                 {
+                    CardTempData.Carp = item.EntityBase.Carp;
+                    CardTempData.UId = Game.C_TempData.Battle.CardUID++;
                     CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarger].M_BaseCard;
+                    CardTempData.Type = Game.C_CfgData.DataCfg_Card[CardTempData.CfgId].Type;
                 }
             }
             else
@@ -870,8 +873,8 @@ namespace WELRINOR
                 else
                 {
                     CardTempData.Carp = item.EntityBase.Carp;
-                    ChangeCardAtt(CardTempData, item, true);
                     CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarger].M_BaseCard;
+                    ChangeCardAtt(CardTempData, item, true);
                     CardTempData.Type = Game.C_CfgData.DataCfg_Card[CardTempData.CfgId].Type;
                 }
             }
@@ -1252,12 +1255,12 @@ namespace WELRINOR
             EntityTargetData EntityTarget = item.transform.GetComponent<EntityTargetData>();
             if (!EntityTarget.Target_Dic.ContainsKey(item.EntityAttack.TargetNow.m_Id))
             {
-                int PosX = 999999;
+                float PosX = 999999;
                 foreach (KeyValuePair<int, BattleTargetData> item_T in EntityTarget.Target_Dic)
                 {
                     if (item_T.Value.m_Pos.x * item.EntityBase.Carp < PosX)
                     {
-                        PosX = (int)item_T.Value.m_Pos.x * item.EntityBase.Carp;
+                        PosX = item_T.Value.m_Pos.x * item.EntityBase.Carp;
                         item.EntityAttack.TargetNow = item_T.Value;
                     }
                 }
@@ -1454,7 +1457,7 @@ namespace WELRINOR
         //伤害计算       
         void DamageFunction(Components item, UnderComponents itemUnder)
         {
-            if (itemUnder.EntityUnderFire.Hp < 0)
+            if (itemUnder.EntityUnderFire.Hp <= 0)
             {
                 return;
             }
@@ -1624,7 +1627,7 @@ namespace WELRINOR
             //临时
             TakeTarget(item, itemUnder.EntityBase.UnitId);
             #region buff
-            if (item.EntityAttack.Attack_Val_1 >= UnityEngine.Random.Range(0, 100))
+            if (item.EntityAttack.Attack_Val_1 > UnityEngine.Random.Range(0, 100))
             {
                 if (item.EntityAttack.Attack_Val_2 == (int)Enum_SkillBuff.冰冻)
                 {

@@ -37,6 +37,7 @@ namespace WELRINOR
                     if (!Game.C_CfgData.DataCfg_Entity.ContainsKey(v.UnitId_Cfg))
                     {
                         Debug.LogError("配置实体ID 没有找到" + v.UnitId_Cfg);
+                        continue;
                     }
                     Cfg_Entity cfg_Entity = Game.C_CfgData.DataCfg_Entity[v.UnitId_Cfg];
 
@@ -467,7 +468,7 @@ namespace WELRINOR
                     {
                         entityTrigger.Carp_List.Add(-1 * unitData.Carp);
                     }
-                    if (cfg_Entity.TriggerMask[0] == 2 || cfg_Entity.Target[0] == 4)//友方
+                    if (cfg_Entity.TriggerMask[0] == 2 || cfg_Entity.TriggerMask[0] == 4)//友方
                     {
                         entityTrigger.Carp_List.Add(unitData.Carp);
                     }

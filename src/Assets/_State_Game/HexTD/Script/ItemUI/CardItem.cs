@@ -435,6 +435,10 @@ namespace WELRINOR
                 {
                     Attack.color = Color.red;
                 } 
+                else
+                {
+                    Attack.color = Color.white;
+                }
             }
             else
             {
@@ -451,6 +455,10 @@ namespace WELRINOR
                 } else if(AddHp + AreaAttByType * 10 < 0)
                 {
                     Hp.color = Color.red;
+                }
+                else
+                {
+                    Hp.color = Color.white;
                 }
                 
             }

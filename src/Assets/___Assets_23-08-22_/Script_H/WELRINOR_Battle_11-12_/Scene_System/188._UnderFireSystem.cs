@@ -54,7 +54,7 @@ namespace WELRINOR
                         Game.C_MsgEvent.SendMessage(Enum_EvenKey.TreaShow, new KeyValuesUpdate("TreaClose", entities.baseData[i].TreaId));
                     }
                     //死时固定子对象
-                    for (int j = 0; j < entities.baseData[i].transform.childCount; j++)
+                    for (int j = entities.baseData[i].transform.childCount - 1; j >= 0; j--)
                     {
                         GameObject TempSub = entities.baseData[i].transform.GetChild(j).gameObject;
                         if (TempSub.GetComponent<EntityBaseData>() != null)

@@ -101,6 +101,7 @@ namespace WELRINOR
                         {
                             Destroy(List_CardsHand[i]);
                         }
+                        List_CardsHand.Clear();
                     }
                     else
                     {
