@@ -178,7 +178,7 @@ namespace Game.Tests
             int parts = Play.Find<EntityBaseData>().Count(u => u.CfgId == 400);
             Units(1)[0].GetComponent<EntityUnderFireData>().Hp = 0;
             play.Do("wait 1");
-            Assert.Equal(1, Units(1).Length);
+            Assert.Single(Units(1));
             Assert.Equal(parts, Play.Find<EntityBaseData>().Count(u => u.CfgId == 400));
         }
 
