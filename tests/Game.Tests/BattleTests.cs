@@ -197,7 +197,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GivingTheHandAwayLeavesOnlyTheNewCardsShown()
+        public void GivingTheHandAwayKeepsTheHandLayoutWorking()
         {
             using Play play = Fight(firstCards: new[] { 1006 });
             G.C_CfgData.DataCfg_Entity[206].AttackType = 206;
