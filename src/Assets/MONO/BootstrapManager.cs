@@ -12,7 +12,7 @@ namespace WELRINOR
         public EvenTriggerData EvenTriggerData;
         public ShakeCameraData ShakeCameraData;
         private float cardDrawTime = 10;
-        private float AiPalyCardTime = 1;
+        private float AiPlayCardTime = 1;
 
         BattleIniData _InstanceBattle = new BattleIniData();
         void Start()
@@ -94,13 +94,11 @@ namespace WELRINOR
             }));
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.Effect, (p =>
             {
-                EffectIniData _Value = (EffectIniData)p.Values;
                 EffectSpawnData.List_EffectSpawn.Add((EffectIniData)p.Values);
             }));
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.BattleEven, (p =>
             {
-                EvenData _Even = (EvenData)p.Values;
-                AddEven(_Even);
+                AddEven((EvenData)p.Values);
             }));
         }
 
@@ -109,11 +107,11 @@ namespace WELRINOR
             float _Time = Time.deltaTime;
             if (Game.C_TempData.Battle.Pause) return;
             cardDrawTime = cardDrawTime - _Time;
-            AiPalyCardTime = AiPalyCardTime - _Time;
-            if (AiPalyCardTime <= 0)
+            AiPlayCardTime = AiPlayCardTime - _Time;
+            if (AiPlayCardTime <= 0)
             {
                 Game.C_TempData.Battle.AiPlayCard = true;
-                AiPalyCardTime = 1;
+                AiPlayCardTime = 1;
             }
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.DrawCardTime, new KeyValuesUpdate("DrawCardTime", (10f - cardDrawTime) / 10f));
             if (cardDrawTime <= 0)
@@ -134,11 +132,11 @@ namespace WELRINOR
             }
             if (skillData.Bless > 0)
             {
-                Cfg_Card _CardData_1 = Game.C_CfgData.DataCfg_Card[skillData.Bless];
-                for (int i = 0; i < _CardData_1.Entity.Length; i++)
+                Cfg_Card _BlessData = Game.C_CfgData.DataCfg_Card[skillData.Bless];
+                for (int i = 0; i < _BlessData.Entity.Length; i++)
                 {
-                    if (_CardData_1.Entity[i] != 0)
-                        _list.Add(_CardData_1.Entity[i]);
+                    if (_BlessData.Entity[i] != 0)
+                        _list.Add(_BlessData.Entity[i]);
                 }
             }
             if (_list.Count != 0)
@@ -369,7 +367,7 @@ namespace WELRINOR
             Game.C_PlayerData.Maze.SaveMazeData();
             Game.C_PlayerData.Hero.SaveHeroSaveData(true);
             Game.C_PlayerData.Play.SavePlayData();
-            Game.C_Scene.LoadScene(3);
+            Game.C_Scene.LoadScene((int)Enum_Scene.Table);
             yield return null;
         }
 
@@ -384,16 +382,16 @@ namespace WELRINOR
             {
                 _Sum += item;
             }
-            _Score.Add(new ScoreData((int)Enum_Socre.MapAreaNum, _Sum));
-            _Score.Add(new ScoreData((int)Enum_Socre.BattleNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Monster]));
-            _Score.Add(new ScoreData((int)Enum_Socre.StoreNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Shop]));
-            _Score.Add(new ScoreData((int)Enum_Socre.EliteNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Elite]));
-            _Score.Add(new ScoreData((int)Enum_Socre.HeroLevel, Game.C_PlayerData.Hero.heroSaveData.m_GameHeroLevel));
-            _Score.Add(new ScoreData((int)Enum_Socre.HeroStealSum, Game.C_PlayerData.Hero.heroSaveData.m_SumGold));
-            _Score.Add(new ScoreData((int)Enum_Socre.TreaSum, Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count));
-            _Score.Add(new ScoreData((int)Enum_Socre.CardSum, Game.C_PlayerData.Desk.Dic_CardsDeskData.Count));
-            _Score.Add(new ScoreData((int)Enum_Socre.EventSum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Unknown]));
-            int _HeroLevelEXP_1 = 0;
+            _Score.Add(new ScoreData((int)Enum_Score.MapAreaNum, _Sum));
+            _Score.Add(new ScoreData((int)Enum_Score.BattleNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Monster]));
+            _Score.Add(new ScoreData((int)Enum_Score.StoreNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Shop]));
+            _Score.Add(new ScoreData((int)Enum_Score.EliteNum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Elite]));
+            _Score.Add(new ScoreData((int)Enum_Score.HeroLevel, Game.C_PlayerData.Hero.heroSaveData.m_GameHeroLevel));
+            _Score.Add(new ScoreData((int)Enum_Score.HeroStealSum, Game.C_PlayerData.Hero.heroSaveData.m_SumGold));
+            _Score.Add(new ScoreData((int)Enum_Score.TreaSum, Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count));
+            _Score.Add(new ScoreData((int)Enum_Score.CardSum, Game.C_PlayerData.Desk.Dic_CardsDeskData.Count));
+            _Score.Add(new ScoreData((int)Enum_Score.EventSum, Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount[(int)MazeAreaType.Unknown]));
+            int _ScoreExp = 0;
             int _GameLevel = 0;
             int _HeroId = Game.C_PlayerData.Hero.heroSaveData.m_HeroId;
             int _MaxEXP = Game.C_CfgData.DataCfg_Setting[10000].ValArray[Game.C_CfgData.DataCfg_Setting[10000].ValArray.Length - 1];
@@ -403,14 +401,14 @@ namespace WELRINOR
                 {
                     Cfg_Setting _SettingData = Game.C_CfgData.DataCfg_Setting[item.id];
                     int _min = Mathf.Min(_SettingData.ValArray[0], item.Count / _SettingData.ValArray[1]);
-                    _HeroLevelEXP_1 += _min * _SettingData.ValArray[2];
+                    _ScoreExp += _min * _SettingData.ValArray[2];
                     _GameLevel += _min * _SettingData.ValArray[3];
                 }
-                int _HLevel = (int)(_HeroLevelEXP_1 * (1f + (float)_GameLevel / 100f));
+                int _AddExp = (int)(_ScoreExp * (1f + _GameLevel / 100f));
 
-                ExpData _EXP = new ExpData(_HeroId, Game.C_PlayerData.Play.playSaveData.HeroExp[_HeroId], _HLevel);
+                ExpData _EXP = new ExpData(_HeroId, Game.C_PlayerData.Play.playSaveData.HeroExp[_HeroId], _AddExp);
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("HeroExp", _EXP));
-                Game.C_PlayerData.Play.AddHeroExp(_HeroId, _HLevel);
+                Game.C_PlayerData.Play.AddHeroExp(_HeroId, _AddExp);
             }
 
             if (win)
@@ -426,7 +424,7 @@ namespace WELRINOR
                 Debug.Log("Lose");
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("GameEndLose", _Score));
             }
-            Game.C_PlayerData.Logs.SaveLogsData(win, _HeroLevelEXP_1);
+            Game.C_PlayerData.Logs.SaveLogsData(win, _ScoreExp);
             Game.C_PlayerData.Play.SavePlayData();
             Game.C_PlayerData.City.DeleteCityData();
             Game.C_PlayerData.Maze.DeleteMazeData();

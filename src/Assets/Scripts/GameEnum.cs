@@ -78,7 +78,7 @@ namespace WELRINOR
     /// <summary>
     /// 结算得分 (Cfg_Setting)
     /// </summary>
-    public enum Enum_Socre
+    public enum Enum_Score
     {
         MapAreaNum = 3001,
         BattleNum,

@@ -109,9 +109,7 @@ namespace WELRINOR
 
                             if (list_Event[i]._CardIniData != null)//执行的是叠加卡牌技能
                             {
-                                BattleCardIniData Temp_CardIniData = new BattleCardIniData();
-                                Temp_CardIniData = list_Event[i]._CardIniData;
-                                go.EntityAmmo._CardIniData.Add(Temp_CardIniData);
+                                go.EntityAmmo._CardIniData.Add(list_Event[i]._CardIniData);
                             }
                         }
                     }
@@ -138,8 +136,8 @@ namespace WELRINOR
                 }
                 else
                 {
-                    int[] int_Temp = { go.EntityTrigger.TriggerTreaIcon, 4, go.BaseData.Carp };
-                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.TreaShow, new KeyValuesUpdate("Create", int_Temp));
+                    int[] treaIcon = { go.EntityTrigger.TriggerTreaIcon, 4, go.BaseData.Carp };
+                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.TreaShow, new KeyValuesUpdate("Create", treaIcon));
                 }
                 
             }

@@ -128,7 +128,7 @@ namespace WELRINOR
                     break;
                 // 卡牌改变对象
                 case 205:
-                    HardAtt(item);
+                    HandAtt(item);
                     break;
                 // 卡牌复制
                 case 206:
@@ -377,11 +377,11 @@ namespace WELRINOR
             float Target_PosX = 0;
             if (item.EntityBase.Carp == 1)
             {
-                Target_PosX = 21;
+                Target_PosX = ConstPro.Battle_MaxLong;
             }
             else
             {
-                Target_PosX = 5;
+                Target_PosX = ConstPro.Battle_MinLong;
             }
             if (item.EntityAttack.Attack_Val_1 > 0)
             {
@@ -489,7 +489,7 @@ namespace WELRINOR
 
         #endregion //投掷物
         #region 召唤
-        void CastUnit(Components item, bool Enemy = false, bool Retun = false)
+        void CastUnit(Components item, bool Enemy = false, bool Revive = false)
         {
             UnitIniData UnitIni = new UnitIniData();
             //阵营匹配
@@ -501,7 +501,7 @@ namespace WELRINOR
             {
                 UnitIni.Carp = item.EntityBase.Carp;
             }
-            if (Retun)
+            if (Revive)
             {
                 if (item.EntityBase.Carp == 1)
                 {
@@ -627,7 +627,7 @@ namespace WELRINOR
             BattleCardIniData CardTempData = new BattleCardIniData();
             if (Datas.Count > 0)
             {
-                CardTempData = Datas[0].CpoyData(item.EntityBase.Carp);
+                CardTempData = Datas[0].CopyData(item.EntityBase.Carp);
 
                 Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk.Remove(Datas[0]);
                 ChangeCardAtt(CardTempData, item, true);
@@ -655,14 +655,14 @@ namespace WELRINOR
                    0,
                    0);
             eventData._Carp = item.EntityBase.Carp;
-            eventData._CardIniData = CardTempData.CpoyData(item.EntityBase.Carp);
+            eventData._CardIniData = CardTempData.CopyData(item.EntityBase.Carp);
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattleEven, new KeyValuesUpdate("BattleEven "
                        , eventData));
         }
         void DeskAddCard(Components item)
         {
             int Carp = Mathf.Max(item.EntityBase.Carp, 0); //卡组
-            int CarpTarger = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
+            int CarpTarget = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
             BattleCardIniData CardTempData = new BattleCardIniData();
             if (item.EntityAttack.Attack_Val_1 == 0)
             {
@@ -676,8 +676,8 @@ namespace WELRINOR
             else
             {
                 //随机牌放回
-                int CarpRCarde = Game.C_TempData.Battle.List_Player[CarpTarger].M_Class - item.EntityAttack.Attack_Val_1;
-                CardTempData.CfgId = Game.C_RandSeed.RandUesSeedArray(Game.C_CfgData.DataCfg_Setting[CarpRCarde].ValArray);
+                int CardSettingId = Game.C_TempData.Battle.List_Player[CarpTarget].M_Class - item.EntityAttack.Attack_Val_1;
+                CardTempData.CfgId = Game.C_RandSeed.RandUesSeedArray(Game.C_CfgData.DataCfg_Setting[CardSettingId].ValArray);
             }
             if (!Game.C_CfgData.DataCfg_Card.ContainsKey(CardTempData.CfgId))
             {
@@ -706,7 +706,7 @@ namespace WELRINOR
         void CopyAddCard(Components item)
         {
             int Carp = Mathf.Max(item.EntityBase.Carp, 0); //卡组
-            int CarpTarger = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
+            int CarpTarget = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
             Debug.Log(Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count + "  "
                 + Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard]);
             if (Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count >= 10 + Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
@@ -724,10 +724,9 @@ namespace WELRINOR
                 if (item.EntityAttack.Attack_Val_1 == -1)
                 {
                     //卡组添加
-                    foreach (BattleCardIniData card in Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Desk)
+                    foreach (BattleCardIniData card in Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Desk)
                     {
-                        BattleCardIniData cardTEmp = new BattleCardIniData();
-                        cardTEmp = card.CpoyData(item.EntityBase.Carp);
+                        BattleCardIniData cardTEmp = card.CopyData(item.EntityBase.Carp);
                         Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk.Add(cardTEmp);
                     }
                     Debug.Log("玩家" + Carp + " 复制对方卡库=" + Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk.Count);
@@ -738,10 +737,9 @@ namespace WELRINOR
                     Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk.Clear();
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ClearCard", Carp));
                     //对方手牌添加自己牌库
-                    foreach (BattleCardIniData card in Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand)
+                    foreach (BattleCardIniData card in Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand)
                     {
-                        BattleCardIniData cardTEmp = new BattleCardIniData();
-                        cardTEmp = card.CpoyData(item.EntityBase.Carp);
+                        BattleCardIniData cardTEmp = card.CopyData(item.EntityBase.Carp);
                         ChangeCardAtt(cardTEmp, item, true);
                         Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk.Add(cardTEmp);
                         #region temp
@@ -757,7 +755,7 @@ namespace WELRINOR
                 BattleCardIniData CardTempData = new BattleCardIniData();
                 if (item.EntityAttack.Attack_Val_1 == 0)
                 {
-                    CardTempData = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CpoyData(item.EntityBase.Carp);
+                    CardTempData = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CopyData(item.EntityBase.Carp);
                 }
                 //复制自己牌库随机一张
                 else if (item.EntityAttack.Attack_Val_1 == 1)
@@ -765,7 +763,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk.Count > 0)
                     {
                         int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk.Count);
-                        CardTempData = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk[RandInt].CpoyData(item.EntityBase.Carp);
+                        CardTempData = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Desk[RandInt].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -775,14 +773,14 @@ namespace WELRINOR
                 //复制对方牌库随机一张
                 else if (item.EntityAttack.Attack_Val_1 == 2)
                 {
-                    if (Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Desk.Count > 0)
+                    if (Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Desk.Count > 0)
                     {
-                        int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Desk.Count);
-                        CardTempData = Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Desk[RandInt].CpoyData(item.EntityBase.Carp);
+                        int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Desk.Count);
+                        CardTempData = Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Desk[RandInt].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
-                        CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarger].M_BaseCard;
+                        CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarget].M_BaseCard;
                     }
                 }
                 //复制自己手牌随机一张
@@ -791,7 +789,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count > 0)
                     {
                         int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count);
-                        CardTempData = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand[RandInt].CpoyData(item.EntityBase.Carp);
+                        CardTempData = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand[RandInt].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -801,14 +799,14 @@ namespace WELRINOR
                 //复制对方手牌随机一张
                 else if (item.EntityAttack.Attack_Val_1 == 4)
                 {
-                    if (Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand.Count > 0)
+                    if (Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand.Count > 0)
                     {
-                        int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand.Count);
-                        CardTempData = Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand[RandInt].CpoyData(item.EntityBase.Carp);
+                        int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand.Count);
+                        CardTempData = Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand[RandInt].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
-                        CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarger].M_BaseCard;
+                        CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarget].M_BaseCard;
                     }
                 }
                 CardTempData.Carp = item.EntityBase.Carp;
@@ -825,24 +823,24 @@ namespace WELRINOR
         void TakeCard(Components item)
         {
             int Carp = Mathf.Max(item.EntityBase.Carp, 0); //卡组
-            int CarpTarger = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
+            int CarpTarget = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
             BattleCardIniData CardTempData = new BattleCardIniData();
             if (item.EntityAttack.Attack_Val_1 == -1)
             {
-                if (Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand.Count > 0)
+                if (Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand.Count > 0)
                 {
-                    int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand.Count);
-                    CardTempData = Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand[RandInt].CpoyData(item.EntityBase.Carp);
+                    int RandInt = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand.Count);
+                    CardTempData = Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand[RandInt].CopyData(item.EntityBase.Carp);
                     #region temp
-                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("DiscardCard", Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand[RandInt]));
+                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("DiscardCard", Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand[RandInt]));
                     #endregion
-                    Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Hand.RemoveAt(RandInt);
+                    Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Hand.RemoveAt(RandInt);
                 }
                 else
                 {
                     CardTempData.Carp = item.EntityBase.Carp;
                     CardTempData.UId = Game.C_TempData.Battle.CardUID++;
-                    CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarger].M_BaseCard;
+                    CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarget].M_BaseCard;
                     CardTempData.Type = Game.C_CfgData.DataCfg_Card[CardTempData.CfgId].Type;
                 }
             }
@@ -851,11 +849,11 @@ namespace WELRINOR
                 List<BattleCardIniData> Datas = new List<BattleCardIniData>();
                 if (item.EntityAttack.Attack_Val_1 == 0)
                 {
-                    Datas = Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Desk;
+                    Datas = Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Desk;
                 }
                 else
                 {
-                    foreach (BattleCardIniData card in Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Desk)
+                    foreach (BattleCardIniData card in Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Desk)
                     {
                         if (Game.C_CfgData.DataCfg_Card[card.CfgId].Type == item.EntityAttack.Attack_Val_1)
                         {
@@ -866,14 +864,14 @@ namespace WELRINOR
                 if (Datas.Count > 0)
                 {
                     int RandInt = UnityEngine.Random.Range(0, Datas.Count);
-                    CardTempData = Datas[RandInt].CpoyData(item.EntityBase.Carp);
+                    CardTempData = Datas[RandInt].CopyData(item.EntityBase.Carp);
                     ChangeCardAtt(CardTempData, item, true);
-                    Game.C_TempData.Battle.List_Player[CarpTarger].M_List_Cards_Desk.Remove(Datas[RandInt]);
+                    Game.C_TempData.Battle.List_Player[CarpTarget].M_List_Cards_Desk.Remove(Datas[RandInt]);
                 }
                 else
                 {
                     CardTempData.Carp = item.EntityBase.Carp;
-                    CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarger].M_BaseCard;
+                    CardTempData.CfgId = Game.C_TempData.Battle.List_Player[CarpTarget].M_BaseCard;
                     ChangeCardAtt(CardTempData, item, true);
                     CardTempData.Type = Game.C_CfgData.DataCfg_Card[CardTempData.CfgId].Type;
                 }
@@ -893,8 +891,7 @@ namespace WELRINOR
             {
                 if (Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count > 0)
                 {
-                    BattleCardIniData Card = new BattleCardIniData();
-                    Card = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand[Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count - 1];
+                    BattleCardIniData Card = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand[Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count - 1];
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("DiscardCard", Card));
                 }
             }
@@ -903,7 +900,7 @@ namespace WELRINOR
         void RandCard(Components item)
         {
             int Carp = Mathf.Max(item.EntityBase.Carp, 0); //卡组
-            int CarpTarger = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
+            int CarpTarget = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
             if (Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count >= 10 + Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (Carp == 1)
@@ -916,23 +913,23 @@ namespace WELRINOR
 
             BattleCardIniData CardTempData = new BattleCardIniData();
             CardTempData.Carp = item.EntityBase.Carp;
-            int CarpRCarde = 0;
+            int CardSettingId = 0;
             //全主题
             if (item.EntityAttack.Attack_Val_1 >= 100)
             {
-                CarpRCarde = item.EntityAttack.Attack_Val_1;
+                CardSettingId = item.EntityAttack.Attack_Val_1;
             }
             //自己牌库主题
             else if (item.EntityAttack.Attack_Val_1 > 0)
             {
-                CarpRCarde = item.EntityAttack.Attack_Val_1 + Game.C_TempData.Battle.List_Player[Carp].M_Class;
+                CardSettingId = item.EntityAttack.Attack_Val_1 + Game.C_TempData.Battle.List_Player[Carp].M_Class;
             }
             else
             {
                 //对方牌库主题
-                CarpRCarde = Game.C_TempData.Battle.List_Player[CarpTarger].M_Class - item.EntityAttack.Attack_Val_1;
+                CardSettingId = Game.C_TempData.Battle.List_Player[CarpTarget].M_Class - item.EntityAttack.Attack_Val_1;
             }
-            CardTempData.CfgId = Game.C_RandSeed.RandUesSeedArray(Game.C_CfgData.DataCfg_Setting[CarpRCarde].ValArray);
+            CardTempData.CfgId = Game.C_RandSeed.RandUesSeedArray(Game.C_CfgData.DataCfg_Setting[CardSettingId].ValArray);
             ChangeCardAtt(CardTempData, item, true);
             CardTempData.Type = Game.C_CfgData.DataCfg_Card[CardTempData.CfgId].Type;
 
@@ -946,7 +943,7 @@ namespace WELRINOR
         void DiscoveryCard(Components item)
         {
             int Carp = Mathf.Max(item.EntityBase.Carp, 0); //卡组
-            int CarpTarger = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
+            int CarpTarget = Mathf.Max(item.EntityBase.Carp * -1, 0); //获取对象卡组
             if (Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count >= 10 + Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (Carp == 1)
@@ -957,29 +954,29 @@ namespace WELRINOR
                 return;
             }
 
-            int CarpRCarde = 0;
+            int CardSettingId = 0;
             //全主题
             if (item.EntityAttack.Attack_Val_1 >= 100)
             {
-                CarpRCarde = item.EntityAttack.Attack_Val_1;
+                CardSettingId = item.EntityAttack.Attack_Val_1;
             }
             //自己牌库主题
             else if (item.EntityAttack.Attack_Val_1 > 0)
             {
-                CarpRCarde = item.EntityAttack.Attack_Val_1 + Game.C_TempData.Battle.List_Player[Carp].M_Class;
+                CardSettingId = item.EntityAttack.Attack_Val_1 + Game.C_TempData.Battle.List_Player[Carp].M_Class;
             }
             else
             {
                 //对方牌库主题
-                CarpRCarde = Game.C_TempData.Battle.List_Player[CarpTarger].M_Class - item.EntityAttack.Attack_Val_1;
+                CardSettingId = Game.C_TempData.Battle.List_Player[CarpTarget].M_Class - item.EntityAttack.Attack_Val_1;
             }
-            List<int> RandList = Game.C_RandSeed.RandomIniList(Game.C_CfgData.DataCfg_Setting[CarpRCarde].ValArray.Length);
+            List<int> RandList = Game.C_RandSeed.RandomIniList(Game.C_CfgData.DataCfg_Setting[CardSettingId].ValArray.Length);
             List<BattleCardIniData> Cards = new List<BattleCardIniData>();
             for (int i = 0; i < 3; i++)
             {
                 BattleCardIniData CardTempData = new BattleCardIniData();
                 CardTempData.Carp = item.EntityBase.Carp;
-                CardTempData.CfgId = Game.C_CfgData.DataCfg_Setting[CarpRCarde].ValArray[RandList[i]];
+                CardTempData.CfgId = Game.C_CfgData.DataCfg_Setting[CardSettingId].ValArray[RandList[i]];
                 CardTempData.Type = Game.C_CfgData.DataCfg_Card[CardTempData.CfgId].Type;
                 ChangeCardAtt(CardTempData, item, true);
                 Cards.Add(CardTempData);
@@ -1088,15 +1085,15 @@ namespace WELRINOR
                 }
             }
         }
-        void HardAtt(Components item)
+        void HandAtt(Components item)
         {
             int Carp = Mathf.Max(item.EntityBase.Carp, 0);
             if (item.EntityAttack.Attack_Val_1 == -2)
             {
                 //只强化自己
-                int num = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].UId;
-                BattleCardIniData Card_id = Game.C_TempData.Battle.List_Player[Carp].Cards_Hand_Uid(num);
-                ChangeCardAtt(Card_id, item);
+                int uid = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].UId;
+                BattleCardIniData card = Game.C_TempData.Battle.List_Player[Carp].Cards_Hand_Uid(uid);
+                ChangeCardAtt(card, item);
             }
             else if (item.EntityAttack.Attack_Val_1 == -1)
             {
@@ -1105,9 +1102,9 @@ namespace WELRINOR
                 {
                     return;
                 }
-                int num = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count);
-                BattleCardIniData Card_id = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand[num];
-                ChangeCardAtt(Card_id, item);
+                int index = UnityEngine.Random.Range(0, Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand.Count);
+                BattleCardIniData card = Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand[index];
+                ChangeCardAtt(card, item);
             }
             else
             {
@@ -1118,22 +1115,22 @@ namespace WELRINOR
                 }
                 foreach (BattleCardIniData item_Card in Game.C_TempData.Battle.List_Player[Carp].M_List_Cards_Hand)
                 {
-                    int temp = 0;
+                    int cardType = 0;
                     if (item.EntityAttack.Attack_Val_1 > 10)
                     {
-                        temp = item.EntityAttack.Attack_Val_1 - 10;
+                        cardType = item.EntityAttack.Attack_Val_1 - 10;
                     }
                     else
                     {
-                        temp = item.EntityAttack.Attack_Val_1;
+                        cardType = item.EntityAttack.Attack_Val_1;
                     }
                     if (item.EntityAttack.Attack_Val_1 == 0 ||//random
-                    Game.C_CfgData.DataCfg_Card[item_Card.CfgId].Type == temp)//type
+                    Game.C_CfgData.DataCfg_Card[item_Card.CfgId].Type == cardType)//type
                     {
                         ChangeCardAtt(item_Card, item);
                         if (item.EntityAttack.Attack_Val_1 > 10)
                         {
-                            #region temp
+                            #region cardType
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("CardUpAtt", 0));
                             #endregion
                             return;
@@ -1141,7 +1138,7 @@ namespace WELRINOR
                     }
                 }
             }
-            #region temp
+            #region cardType
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("CardUpAtt", 0));
             #endregion
         }
@@ -1221,8 +1218,7 @@ namespace WELRINOR
         }
         void CallUesCard(Components item)
         {
-            BattleCardIniData CardTempData = new BattleCardIniData();
-            CardTempData = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CpoyData(item.EntityBase.Carp);
+            BattleCardIniData CardTempData = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CopyData(item.EntityBase.Carp);
             CardTempData.Trigger = true;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("CastSkill", CardTempData));
         }
@@ -1294,8 +1290,8 @@ namespace WELRINOR
             }
             float PosX = 0;
             float PosZ = 0;
-            float MinZ = 2;
-            float MaxZ = 7;
+            float MinZ = ConstPro.Battle_MinLayer;
+            float MaxZ = ConstPro.Battle_MaxLayer;
             if (item.EntityAttack.Attack_Val_3 >= 5)
             {
                 PosX = UnityEngine.Random.Range(item.transform.localPosition.x - item.EntityAttack.RangeX, item.transform.localPosition.x + item.EntityAttack.RangeX);
@@ -1449,7 +1445,7 @@ namespace WELRINOR
             {
                 EffectIniData EffectIni = new EffectIniData();
                 EffectIni.Id = item.EntityAttack.AttackEffect;
-                EffectIni.Star = item.transform.position;
+                EffectIni.Start = item.transform.position;
                 EffectIni.Type = 1;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.Effect, new KeyValuesUpdate("Effect", EffectIni));
             }
@@ -1531,20 +1527,20 @@ namespace WELRINOR
             #endregion
             #region 暴击伤害    
             int DamageFinal = 0;
-            bool cirt = false;
-            float Rcirt = 1;
+            bool crit = false;
+            float Rcrit = 1;
             if (DamagePlus == 0)
             {
-                Rcirt = 1 - item.EntityAttack.Crit - Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.Crit_Unit] / 100f;
+                Rcrit = 1 - item.EntityAttack.Crit - Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.Crit_Unit] / 100f;
             }
             else if (DamagePlus == 1)
             {
-                Rcirt = 1 - item.EntityAttack.Crit - Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.Crit_Spell] / 100f;
+                Rcrit = 1 - item.EntityAttack.Crit - Game.C_TempData.Battle.List_Player[Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.Crit_Spell] / 100f;
             }
-            if (Rcirt < UnityEngine.Random.Range(0f, 1f))
+            if (Rcrit < UnityEngine.Random.Range(0f, 1f))
             {
                 DamageFinal = (int)Mathf.Round(damage * Nature) * 2;
-                cirt = true;
+                crit = true;
             }
             else
             {
@@ -1670,12 +1666,12 @@ namespace WELRINOR
                             BuffMove.FrozenLeftTime = 6;
                             BuffMove.IsFrozen = true;
 
-                            AnimatorPlay aninPlay = itemUnder.transform.GetComponent<AnimatorPlay>();
-                            if (aninPlay != null)
+                            AnimatorPlay animPlay = itemUnder.transform.GetComponent<AnimatorPlay>();
+                            if (animPlay != null)
                             {
-                                if (aninPlay.SkinnedMesh != null)
+                                if (animPlay.SkinnedMesh != null)
                                 {
-                                    aninPlay.SkinnedMesh.material.SetColor("_MainColor", UnityEngine.Color.blue);
+                                    animPlay.SkinnedMesh.material.SetColor("_MainColor", UnityEngine.Color.blue);
                                 }
                             }
                         }
@@ -1745,12 +1741,12 @@ namespace WELRINOR
                 v3 = itemUnder.transform.position;
             }
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Damage, new KeyValuesUpdate(itemUnder.EntityBase.UnitId.ToString()
-                          , new DamageText(v3, DamageFinal, 0, cirt)));
+                          , new DamageText(v3, DamageFinal, 0, crit)));
             //死亡判断
             if (itemUnder.EntityUnderFire.Hp <= 0)
             {
                 EvenData eventData = new EvenData(
-                3,   //EvenType = 死亡
+                Enum_Even.UnitDead,   //EvenType = 死亡
                 0,
                 0,
                 Enum_UnitType.Unknown,
@@ -1801,7 +1797,7 @@ namespace WELRINOR
             {
                 EffectIniData EffectIni = new EffectIniData();
                 EffectIni.Id = -item.EntityAttack.AttackEffect;
-                EffectIni.Star = item.transform.position;
+                EffectIni.Start = item.transform.position;
                 EffectIni.Target = v3;
                 EffectIni.Type = 2;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.Effect, new KeyValuesUpdate("Effect", EffectIni));

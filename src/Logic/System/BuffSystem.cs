@@ -10,7 +10,7 @@ namespace WELRINOR
     {
         protected override void OnUpdate()
         {
-            float Temp_DT = Time.deltaTime;
+            float deltaTime = Time.deltaTime;
 
             if (Game.C_TempData == null)
             { return; }
@@ -26,7 +26,7 @@ namespace WELRINOR
                 if (item.BuffMove.IsMove == true)
                 {
                     if (item.BuffMove.MoveLeftTime > 0)
-                        item.BuffMove.MoveLeftTime -= Temp_DT;
+                        item.BuffMove.MoveLeftTime -= deltaTime;
                     else
                     {
                         item.EntityMove.Speed -= item.BuffMove.Delta_Speed;
@@ -39,11 +39,11 @@ namespace WELRINOR
                 {
                     if (item.BuffMove.FrozenLeftTime > 0)
                     {
-                        item.BuffMove.FrozenLeftTime -= Temp_DT;
+                        item.BuffMove.FrozenLeftTime -= deltaTime;
                     }
                     else
                     {
-                        item.BaseData.State = (Enum_UnitBattle)item.BuffMove.Delta_State;
+                        item.BaseData.State = item.BuffMove.Delta_State;
                         item.BuffMove.IsFrozen = false;
                         var play = item.transform.GetComponent<AnimatorPlay>();
                         if (play != null && play.SkinnedMesh != null)
@@ -58,11 +58,11 @@ namespace WELRINOR
                 {
                     if (item.BuffMove.FlyLeftTime > 0)
                     {
-                        item.BuffMove.FlyLeftTime -= Temp_DT;
+                        item.BuffMove.FlyLeftTime -= deltaTime;
                     }
                     else
                     {
-                        item.BaseData.State = (Enum_UnitBattle)item.BuffMove.Delta_State;
+                        item.BaseData.State = item.BuffMove.Delta_State;
                         item.BuffMove.IsFly = false;
                         item.transform.localPosition = new Vector3(item.transform.localPosition.x, 0, item.transform.localPosition.z);
                     }

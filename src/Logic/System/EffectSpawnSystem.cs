@@ -39,7 +39,7 @@ namespace WELRINOR
                 var lineRender = temp_effect.GetComponent<LineRenderer>();
                 //射线点数量
                 lineRender.positionCount = 2;
-                lineRender.SetPosition(0, EffectData.Star + Vector3.up / 1.5f);
+                lineRender.SetPosition(0, EffectData.Start + Vector3.up / 1.5f);
                 lineRender.SetPosition(1, EffectData.Target + Vector3.up / 1.5f);
 
                 var life = temp_effect.gameObject.AddComponent<EntityLifeTimeData>();
@@ -49,7 +49,7 @@ namespace WELRINOR
             {
                 //生成击中特效
                 temp_effect = UnityEngine.Object.Instantiate(spawnData.EffectSpawnData.m_Effect_Hit[EffectData.Id]);
-                temp_effect.position = EffectData.Star;
+                temp_effect.position = EffectData.Start;
 
                 var life = temp_effect.gameObject.AddComponent<EntityLifeTimeData>();
                 life.LifeTime = 0.3f;

@@ -24,7 +24,7 @@ namespace WELRINOR
 
         private struct Components
         {
-            public EntitJumpData EntityJump;
+            public EntityJumpData EntityJump;
             public Transform transform;
         }
     }

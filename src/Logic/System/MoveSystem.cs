@@ -72,8 +72,6 @@ namespace WELRINOR
 
         private bool RayCollider(Components item, int Range = 0)
         {
-            bool Back = false;
-
             float maxDistance = 0.25f;
 
             Vector3 direction = item.transform.TransformDirection(Vector3.forward);
@@ -85,7 +83,7 @@ namespace WELRINOR
                     return true;
                 }
             }
-            return Back;
+            return false;
         }
 
         private struct Components

@@ -71,7 +71,7 @@ namespace WELRINOR
 		private Dictionary<Enum_HeroBattleAtt, int> IniHeroBattleAtt ()
 		{
 			Dictionary<Enum_HeroBattleAtt, int> Dic = new Dictionary<Enum_HeroBattleAtt, int> ();
-			for (int i = 0; i <= 20; i++) {
+			for (int i = 0; i <= ConstPro.Battle_Hero_AttMax; i++) {
 				Dic.Add ((Enum_HeroBattleAtt)i, 0);
 			}
 			return Dic;

@@ -25,11 +25,9 @@ namespace WELRINOR
         }
         public static float Jump(float range,float speed_z)
         {
-            float heightMax=5f;
-            float height = 0;
+            float gravity=5f;
             float time = range / speed_z;
-            height = heightMax * time / 2;
-            return height;
+            return gravity * time / 2;
         }
     }
 }

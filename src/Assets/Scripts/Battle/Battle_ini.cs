@@ -54,7 +54,7 @@ namespace WELRINOR
         public int AddCost = 0;
         public bool Trigger = false;
 
-        public BattleCardIniData CpoyData(int CarpId)
+        public BattleCardIniData CopyData(int CarpId)
         {
             return new BattleCardIniData { UId = UId, CfgId = CfgId, Type = Type, Carp = CarpId, pos = pos, AddHp = AddHp, AddAttack = AddAttack, AddCost = AddCost, Trigger = Trigger,Frist=Frist,Bless=Bless };
         }
@@ -67,7 +67,7 @@ namespace WELRINOR
         public int Type;
         public int Id;
         public float Time;
-        public Vector3 Star;
+        public Vector3 Start;
         public Vector3 Target;
     }
     public struct EvenData
@@ -146,7 +146,7 @@ namespace WELRINOR
                 }
                 UnitIniData uid = new UnitIniData();
                 uid.UnitId_Cfg = CfgTeams.Player[i];
-                uid.pos = new Vector3((int)(i / X_Line) + 5 + 1, 0, (i % X_Line) / 2f + 2);
+                uid.pos = new Vector3(i / X_Line + ConstPro.Battle_MinLong + 1, 0, (i % X_Line) / 2f + ConstPro.Battle_MinLayer);
                 uid.Carp = 1;
                 uid.moveTargetPos.Add(new Vector3(20, 0, uid.pos.z));
 
@@ -160,7 +160,7 @@ namespace WELRINOR
             WallHp_Player.UnitBattle = Enum_UnitBattle.Attack;
             WallHp_Player.AddHp = Game.C_PlayerData.Hero.heroSaveData.m_HeroHp;
             WallHp_Player.AddHpMax = Game.C_PlayerData.Hero.heroSaveData.m_HeroHpMax;
-            WallHp_Player.pos = new Vector3(5, 0, Y_Heng);
+            WallHp_Player.pos = new Vector3(ConstPro.Battle_MinLong, 0, Y_Heng);
 
             Game.C_TempData.Battle.List_Player[1].M_Class = Game.C_CfgData.DataCfg_Hero[Game.C_PlayerData.Hero.heroSaveData.m_HeroId].Class;
 
@@ -205,7 +205,7 @@ namespace WELRINOR
                 }
                 UnitIniData uid = new UnitIniData();
                 uid.UnitId_Cfg = CfgTeams.Monster[i];
-                uid.pos = new Vector3(((int)(21 - i / X_Line) - 1), 0, 7 - (i % X_Line) / 2f);
+                uid.pos = new Vector3(ConstPro.Battle_MaxLong - i / X_Line - 1, 0, ConstPro.Battle_MaxLayer - (i % X_Line) / 2f);
                 uid.Carp = -1;
                 uid.moveTargetPos.Add(new Vector3(6, 0, uid.pos.z));
 
@@ -222,7 +222,7 @@ namespace WELRINOR
                 Game.C_TempData.Battle.List_Player[0].M_BaseCard = CfgTeams.BaseCard;
             }
 
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i <= ConstPro.Battle_Hero_AttMax; i++)
             {
                 Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle.Add((Enum_HeroBattleAtt)i, 0);
             }
@@ -234,7 +234,7 @@ namespace WELRINOR
             WallHp_Monster.AddHpMax = WallHp_Monster.AddHp;
 
             WallHp_Monster.UnitBattle = Enum_UnitBattle.Attack;
-            WallHp_Monster.pos = new Vector3(21, 0, Y_Heng);
+            WallHp_Monster.pos = new Vector3(ConstPro.Battle_MaxLong, 0, Y_Heng);
 
             for (int i = 0; i < CfgTeams.Scroll_1.Length; i++)
             {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace WELRINOR
 {
-    public class EntitJumpData : MonoBehaviour
+    public class EntityJumpData : MonoBehaviour
     {
         public float Speed = 0;
     }

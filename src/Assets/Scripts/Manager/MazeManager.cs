@@ -30,20 +30,20 @@ namespace WELRINOR
                         {
                             case MazeAreaType.None:
                                 Game.C_PlayerData.Maze.SaveMazeData();
-                                Game.C_Scene.LoadScene(3);
+                                Game.C_Scene.LoadScene((int)Enum_Scene.Table);
                                 break;
                             case MazeAreaType.Monster:
                                 _InstanceMaze.IntoBattleArea(_ma.AreaId);
-                                Game.C_Scene.LoadScene(4);
+                                Game.C_Scene.LoadScene((int)Enum_Scene.Battle);
                                 break;
                             case MazeAreaType.Elite:
                                 _InstanceMaze.IntoBattleArea(_ma.AreaId);
-                                Game.C_Scene.LoadScene(4);
+                                Game.C_Scene.LoadScene((int)Enum_Scene.Battle);
                                 break;
                             case MazeAreaType.Boss:
                                 Game.C_SetData.BossBless = 1;
                                 _InstanceMaze.IntoBattleArea(_ma.AreaId);
-                                Game.C_Scene.LoadScene(4);
+                                Game.C_Scene.LoadScene((int)Enum_Scene.Battle);
                                 break;
                             case MazeAreaType.Shop:
                                 Game.C_UI.ShowUIForms("UIMaze_NPC");
@@ -62,7 +62,7 @@ namespace WELRINOR
                                 break;
                             case MazeAreaType.Arena:
                                 Game.C_PlayerData.Maze.SaveMazeData();
-                                Game.C_Scene.LoadScene(3);
+                                Game.C_Scene.LoadScene((int)Enum_Scene.Table);
                                 break;
                         }
                 }
@@ -230,7 +230,7 @@ namespace WELRINOR
             Game.C_PlayerData.Desk.SaveCardsDeskData();
             Game.C_PlayerData.Trea.SaveTreaDeskData();
             Game.C_PlayerData.Play.SavePlayData();
-            Game.C_Scene.LoadScene(3);
+            Game.C_Scene.LoadScene((int)Enum_Scene.Table);
         }
         /// <summary>
         /// 生命变化
@@ -426,7 +426,7 @@ namespace WELRINOR
             _maze.AreaId = id;
             _InstanceMaze.GetAwardArea = _maze;
             _InstanceMaze.IntoBattleArea(id);
-            Game.C_Scene.LoadScene(4);
+            Game.C_Scene.LoadScene((int)Enum_Scene.Battle);
         }
         /// <summary>
         /// 获得卡片

@@ -27,7 +27,7 @@ namespace WELRINOR
                 Game.C_PlayerData.Trea.IniTreaDeskData();
                 if (Game.C_PlayerData.Maze.mazeMapData.NowIntoTeam != 0)
                 {
-                    Game.C_Scene.LoadScene(4);
+                    Game.C_Scene.LoadScene((int)Enum_Scene.Battle);
                 }
                 else if (Game.C_PlayerData.Maze.IsNewMaze)
                 {
@@ -35,7 +35,7 @@ namespace WELRINOR
                 }
                 else
                 {
-                    Game.C_Scene.LoadScene(3);
+                    Game.C_Scene.LoadScene((int)Enum_Scene.Table);
                 }
             });
             RigisterButtonObjectEvent("btn_Cards", p =>

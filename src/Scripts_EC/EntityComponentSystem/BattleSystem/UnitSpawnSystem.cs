@@ -42,7 +42,7 @@ namespace WELRINOR
                     Cfg_Entity cfg_Entity = Game.C_CfgData.DataCfg_Entity[v.UnitId_Cfg];
 
                     int UnitId = e.unitSpawnData.Uid++;
-                    if (cfg_Entity.Type == 2)
+                    if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
                     {
                         EvenData even = new EvenData(5, 0);//发送到战斗 即时处理
                         even._Carp = v.Carp;
@@ -87,14 +87,13 @@ namespace WELRINOR
                         }
                         AllUnitSubId.Add(cfg_Entity.SubEntity[j]);
                     }
-                    if (cfg_Entity.Type == 2 && v.AddUnitSub != 0)
+                    if (cfg_Entity.Type == (int)Enum_UnitType.Unit && v.AddUnitSub != 0)
                     {
                         AllUnitSubId.Add(v.AddUnitSub);
                     }
                     for (int j = 0; j < AllUnitSubId.Count; j++)
                     {
-                        Transform unitSubEntity = null;
-                        unitSubEntity = GameObject.Instantiate(e.unitSpawnData.m_Skills[0]);
+                        Transform unitSubEntity = GameObject.Instantiate(e.unitSpawnData.m_Skills[0]);
                         unitSubEntity.SetParent(unitEntity);
                         UnitIniData unitSubData = new UnitIniData();
                         unitSubData.UnitId_Cfg = AllUnitSubId[j];
@@ -220,7 +219,7 @@ namespace WELRINOR
                 entityBase.DeadUp = true;
             }
             int att_bonus = 0;
-            if (cfg_Entity.Type == 2)
+            if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
             {
                 att_bonus += Game.C_TempData.Battle.List_Player[carp].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
             }
@@ -244,12 +243,12 @@ namespace WELRINOR
             }
             if (cfg_Entity.TriggerTrea[0] != 0)//触发图标
             {
-                int[] List = new int[3];
+                int[] treaIcon = new int[3];
                 entityBase.TreaId = cfg_Entity.TriggerTrea[0];
-                List[0] = cfg_Entity.TriggerTrea[0];
-                List[1] = cfg_Entity.TriggerTrea[1];
-                List[2] = unitData.Carp;
-                Game.C_MsgEvent.SendMessage(Enum_EvenKey.TreaShow, new KeyValuesUpdate("Create", List));
+                treaIcon[0] = cfg_Entity.TriggerTrea[0];
+                treaIcon[1] = cfg_Entity.TriggerTrea[1];
+                treaIcon[2] = unitData.Carp;
+                Game.C_MsgEvent.SendMessage(Enum_EvenKey.TreaShow, new KeyValuesUpdate("Create", treaIcon));
             }
 
             if (cfg_Entity.Att_Type[0] != 0)//英雄属性
@@ -282,7 +281,7 @@ namespace WELRINOR
                 entityMoveOrder.MoveTarget.Enqueue(unitData.moveTargetPos[0]);
                 if (unitData.Jump)//添加  空中移动 先级
                 {
-                    EntitJumpData entityJump = unitEntity.gameObject.AddComponent<EntitJumpData>();
+                    EntityJumpData entityJump = unitEntity.gameObject.AddComponent<EntityJumpData>();
                     entityJump.Speed = BattleHelp.Jump((unitData.pos - unitData.moveTargetPos[0]).magnitude, cfg_Entity.Speed);
                 }
             }
@@ -321,16 +320,16 @@ namespace WELRINOR
             }
             if (cfg_Entity.Target[2] == 0)//目标类型
             {
-                entityTarget.Type_List.Add(1);
-                entityTarget.Type_List.Add(2);
+                entityTarget.Type_List.Add((int)Enum_UnitType.Hero);
+                entityTarget.Type_List.Add((int)Enum_UnitType.Unit);
             }
             if (cfg_Entity.Target[2] == 1)//目标类型
             {
-                entityTarget.Type_List.Add(1);
+                entityTarget.Type_List.Add((int)Enum_UnitType.Hero);
             }
             if (cfg_Entity.Target[2] == 2)//目标类型
             {
-                entityTarget.Type_List.Add(2);
+                entityTarget.Type_List.Add((int)Enum_UnitType.Unit);
             }
             entityTarget.RangeX = cfg_Entity.RangeX;
             entityTarget.RangeZ = cfg_Entity.RangeZ;
@@ -342,11 +341,11 @@ namespace WELRINOR
             EntityAttackData entityAttack = unitEntity.gameObject.AddComponent<EntityAttackData>();
             int carp = Mathf.Max(unitData.Carp, 0);
             int damage = cfg_Entity.Attack;
-            if (cfg_Entity.AreaAtt == 1)//苹果超过2个起作用
+            if (cfg_Entity.AreaAtt == (int)Enum_Billboard.AppleAtt)//苹果超过2个起作用
             {
                 damage += Game.C_TempData.Battle.List_Player[carp].M_Dic_AttBatle[Enum_HeroBattleAtt.AppleAtt];
             }
-            if (cfg_Entity.Type == 2)
+            if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
             {
                 damage += Game.C_TempData.Battle.List_Player[carp].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
                 damage = Mathf.Max(damage, 1);
@@ -512,12 +511,12 @@ namespace WELRINOR
                         if (cfg_Entity.TriggerMask[4] < 0)
                         {
                             entityTrigger.CfgId_List.Add(-cfg_Entity.TriggerMask[4]);
-                            entityTrigger.CfgId_List.Add(-cfg_Entity.TriggerMask[4] - 20000);
+                            entityTrigger.CfgId_List.Add(-cfg_Entity.TriggerMask[4] - ConstPro.Card_Up_Change);
                         }
                         else
                         {
                             entityTrigger.CfgId_List.Add(cfg_Entity.TriggerMask[4]);
-                            entityTrigger.CfgId_List.Add(cfg_Entity.TriggerMask[4] + 1000);
+                            entityTrigger.CfgId_List.Add(cfg_Entity.TriggerMask[4] + ConstPro.Unit_Up_Change);
                         }
                     }
                 }
@@ -538,11 +537,11 @@ namespace WELRINOR
         {
             int carp = Mathf.Max(unitData.Carp, 0);
             int Hp_bonus = 0;
-            if (cfg_Entity.AreaAtt == 1)//苹果超过2个起作用
+            if (cfg_Entity.AreaAtt == (int)Enum_Billboard.AppleAtt)//苹果超过2个起作用
             {
                 Hp_bonus += Game.C_TempData.Battle.List_Player[carp].M_Dic_AttBatle[Enum_HeroBattleAtt.AppleAtt];
             }
-            if (cfg_Entity.Type == 2)
+            if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
             {
                 Hp_bonus += Game.C_TempData.Battle.List_Player[carp].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
             }

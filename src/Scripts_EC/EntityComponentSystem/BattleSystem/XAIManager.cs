@@ -61,19 +61,19 @@ namespace WELRINOR
             {
                 int handCost = 0;
                 Cfg_Card cfg_Card = Game.C_CfgData.DataCfg_Card[c.CfgId];
-                if (c.Type == 1)
+                if (c.Type == (int)Enum_CardType.Spell)
                 {
                     handCost = Mathf.Max(cfg_Card.Cost + c.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Spell_Card], 0);
                 }
-                else if (c.Type == 2)
+                else if (c.Type == (int)Enum_CardType.Skill)
                 {
                     handCost = Mathf.Max(cfg_Card.Cost + c.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Skill_Card], 0);
                 }
-                else if (c.Type == 3)
+                else if (c.Type == (int)Enum_CardType.Minion)
                 {
                     handCost = Mathf.Max(cfg_Card.Cost + c.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Minion_Card], 0);
                 }
-                else if (c.Type == 4)
+                else if (c.Type == (int)Enum_CardType.Build)
                 {
                     handCost = Mathf.Max(cfg_Card.Cost + c.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Build_Card], 0);
                 }
@@ -133,7 +133,6 @@ namespace WELRINOR
             //寻找最优 位置 卡牌的目标方向
             int AIcarp = Game.C_CfgData.DataCfg_Card[List_cardHand[rand].CfgId].AICarp;
             int AIHero = Game.C_CfgData.DataCfg_Card[List_cardHand[rand].CfgId].AIHero;
-            int AIWait = Game.C_CfgData.DataCfg_Card[List_cardHand[rand].CfgId].AIWait;
             List<Vector3> Vector3_List = new List<Vector3>();
             if (AIcarp == 1)
             {
@@ -175,19 +174,19 @@ namespace WELRINOR
 
 
             int cost = 0;
-            if (cardIniData.Type == 1)
+            if (cardIniData.Type == (int)Enum_CardType.Spell)
             {
                 cost = Mathf.Max(Game.C_CfgData.DataCfg_Card[cardIniData.CfgId].Cost + cardIniData.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Spell_Card], 0);
             }
-            else if (cardIniData.Type == 2)
+            else if (cardIniData.Type == (int)Enum_CardType.Skill)
             {
                 cost = Mathf.Max(Game.C_CfgData.DataCfg_Card[cardIniData.CfgId].Cost + cardIniData.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Skill_Card], 0);
             }
-            else if (cardIniData.Type == 3)
+            else if (cardIniData.Type == (int)Enum_CardType.Minion)
             {
                 cost = Mathf.Max(Game.C_CfgData.DataCfg_Card[cardIniData.CfgId].Cost + cardIniData.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Minion_Card], 0);
             }
-            else if (cardIniData.Type == 4)
+            else if (cardIniData.Type == (int)Enum_CardType.Build)
             {
                 cost = Mathf.Max(Game.C_CfgData.DataCfg_Card[cardIniData.CfgId].Cost + cardIniData.AddCost + Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle[Enum_HeroBattleAtt.Cost_Build_Card], 0);
             }

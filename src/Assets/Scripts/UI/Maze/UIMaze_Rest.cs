@@ -110,7 +110,7 @@ namespace WELRINOR
                 C_PlayerData.Hero.SaveHeroSaveData(true);
                 C_PlayerData.Trea.SaveTreaDeskData();
                 C_PlayerData.Play.SavePlayData();
-                C_Scene.LoadScene(3);
+                C_Scene.LoadScene((int)Enum_Scene.Table);
             });
 
             C_MsgEvent.AddMsgListener(Enum_EvenKey.UI, p =>

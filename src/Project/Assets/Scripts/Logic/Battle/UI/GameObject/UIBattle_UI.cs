@@ -52,10 +52,10 @@ namespace WELRINOR
                 if (p.Key == "Create")
                 {
                     var TreaId = ((int[])p.Values)[0];
-                    var TreaUid = ((int[])p.Values)[1];
-                    var TreaType = ((int[])p.Values)[2];
+                    var TreaType = ((int[])p.Values)[1];
+                    var TreaCarp = ((int[])p.Values)[2];
                     var temp = Instantiate(TreaShow);
-                    if (TreaType == 1)
+                    if (TreaCarp == 1)
                     {
                         temp.SetParent(TreaPland);
                     }
@@ -65,7 +65,7 @@ namespace WELRINOR
                     }
                     temp.transform.localScale = Vector3.one;
                     temp.gameObject.AddComponent<TouchShowItem>().IdText = new int[2] { Game.C_CfgData.DataCfg_Treasure[TreaId].Name, Game.C_CfgData.DataCfg_Treasure[TreaId].Des };
-                    temp.GetComponent<TreaShowItem>().C_ShowTreaItem(TreaId, TreaUid, TreaType);
+                    temp.GetComponent<TreaShowItem>().C_ShowTreaItem(TreaId, TreaType, TreaCarp);
                 }
             });
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.UICard, (p) =>
@@ -80,7 +80,6 @@ namespace WELRINOR
                         card.transform.localScale = Vector3.one;
                         card.GetComponent<CardItem>().C_ShowCardItem(CardData, false, true);
                         var temp = card.GetComponent<DragableCard>();
-                        Cfg_Card dataCard = Game.C_CfgData.DataCfg_Card[CardData.CfgId];
                         temp.CfgId = CardData.CfgId;
                         temp.HandlePlane = HandlePlane;
                         temp.Uid = CardData.UId;
