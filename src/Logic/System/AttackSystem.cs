@@ -312,7 +312,7 @@ namespace WELRINOR
                         {
                             itemUnder.EntityUnderFire.HPBar.hp = itemUnder.EntityUnderFire.Hp;
                             itemUnder.EntityUnderFire.HPBar.hpmax = itemUnder.EntityUnderFire.HpMax;
-                            itemUnder.EntityUnderFire.HPBar.UPdataTile();
+                            itemUnder.EntityUnderFire.HPBar.UpdataTile();
                             itemUnder.EntityUnderFire.HPBar.UpdateHp();
                         }
                         Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText, new KeyValuesUpdate(itemUnder.EntityBase.UnitId.ToString()

@@ -76,17 +76,17 @@ namespace WELRINOR
             Cfg_Card cardCfg_U = Game.C_CfgData.DataCfg_Card[data.CardCfgId];
 
             //升级后的配置数据
-            Cfg_Card cardCfg_UP = null;
+            Cfg_Card cardCfgOld = null;
             if (Up)
             {
-                cardCfg_UP = Game.C_CfgData.DataCfg_Card[data.CardCfgId - 20000];
+                cardCfgOld = Game.C_CfgData.DataCfg_Card[data.CardCfgId - ConstPro.Card_Up_Change];
             }
 
             Uid = data.CardId;
             CardCfgId = data.CardCfgId;
             bless = data.Bless;
 
-            ShowCard(cardCfg_U, Gold, -1, 0, cardCfg_UP, data.Frist, Lock,false,data.Bless);
+            ShowCard(cardCfg_U, Gold, -1, 0, cardCfgOld, data.Frist, Lock,false,data.Bless);
 
             if (Tip)
             {
@@ -484,15 +484,15 @@ namespace WELRINOR
 
             if (frist != 0)
             {
-                if (frist == 2 && cardCfg.Type == (int)Enum_CardType.Resource)
+                if (frist == (int)Enum_CardFirst.MoDan && cardCfg.Type == (int)Enum_CardType.Resource)
                 {
                     showTipId.Add(12010);
                 } 
-                else if (frist == 13 && cardCfg.Type == (int)Enum_CardType.Resource)
+                else if (frist == (int)Enum_CardFirst.Xueyin && cardCfg.Type == (int)Enum_CardType.Resource)
                 {
                     showTipId.Add(12012);
                 }
-                else if (frist == 14 && cardCfg.Type == (int)Enum_CardType.Resource)
+                else if (frist == (int)Enum_CardFirst.JingChan && cardCfg.Type == (int)Enum_CardType.Resource)
                 {
                     showTipId.Add(12011);
                 }
@@ -517,14 +517,14 @@ namespace WELRINOR
         public void ShowTip()
         {
             CardTipPanel_R.gameObject.SetActive(true);
-            Vector2 PanelPositio = CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition;
+            Vector2 PanelPosition = CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition;
             if (transform.GetComponent<RectTransform>().anchoredPosition.x > 0)
             {
-                CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition = new Vector2(-Mathf.Abs(PanelPositio.x), PanelPositio.y);
+                CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition = new Vector2(-Mathf.Abs(PanelPosition.x), PanelPosition.y);
             }
             else
             {
-                CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition = new Vector2(Mathf.Abs(PanelPositio.x), PanelPositio.y);
+                CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition = new Vector2(Mathf.Abs(PanelPosition.x), PanelPosition.y);
             }
         }
 

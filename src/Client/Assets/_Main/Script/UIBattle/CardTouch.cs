@@ -51,8 +51,7 @@ namespace WELRINOR
 			{			
 				GetComponent<Image>().enabled = false;
 
-				Tweener herosComplete = GetComponent<RectTransform>().DOScale(new Vector3(0.3f,0.3f,0.3f),0.3f).From();
-				herosComplete.OnComplete(OnTweenComplete);
+				GetComponent<RectTransform>().DOScale(new Vector3(0.3f,0.3f,0.3f),0.3f).From().OnComplete(OnTweenComplete);
 			}		
 		}
 

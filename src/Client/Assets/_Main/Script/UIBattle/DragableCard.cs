@@ -14,13 +14,13 @@ namespace WELRINOR
 		int PlaneMove_Z;
         public Transform smallCard;
 
-		float Hight;
+		float Height;
 		Vector3 currPosition;
 		Vector3 newPosition;
 
         public void OnBeginDrag(PointerEventData eventData)
 		{
-			Hight = Screen.height;
+			Height = Screen.height;
 			if (int.Parse(GetComponent<CardItem>().Cost.text) <= Game.C_TempData.Battle.List_Player[1].M_Mana)
 			{
                 //暂停游戏
@@ -44,7 +44,7 @@ namespace WELRINOR
             if (CubeTransform != null)
             {
                 SetDraggedPosition(eventData);
-				if (Input.mousePosition.y > Hight * 320 / 1080)
+				if (Input.mousePosition.y > Height * 320 / 1080)
 				{
 					CubeTransform.gameObject.SetActive(true);
 					smallCard.gameObject.SetActive(false);
@@ -65,7 +65,7 @@ namespace WELRINOR
                     //恢复游戏
                     Game.C_TempData.Battle.Pause = false;
 				}
-				if (Input.mousePosition.y > Hight * 320 / 1080)
+				if (Input.mousePosition.y > Height * 320 / 1080)
 				{
 
 					BattleCardIniData battleCardIniData = new BattleCardIniData();

@@ -20,7 +20,7 @@ public class HpBarItem : BaseUIItem
 
     // Use this for initialization
     void Start () {
-        UPdataTile();
+        UpdataTile();
     }
 
     public void UpdateHp()
@@ -39,7 +39,7 @@ public class HpBarItem : BaseUIItem
         }
     }
 
-    public void UPdataTile()
+    public void UpdataTile()
     {
         for (int i =0;i< TilePanle.transform.childCount; i++)
         {

@@ -8,8 +8,7 @@ namespace WELRINOR
         void OnEnable()
         {
             transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
-            var temp = transform.DOScale(Vector3.one, 0.8f);
-            temp.SetEase(Ease.InOutElastic);
+            transform.DOScale(Vector3.one, 0.8f).SetEase(Ease.InOutElastic);
         }
     }
 }

@@ -300,11 +300,11 @@ namespace WELRINOR
                 }
             }
         }
-        private void UseCardAnimation(int n)
+        private void UseCardAnimation(int uid)
         {
             for (int i = 0; i < List_CardsHand.Count; i++)
             {
-                if (List_CardsHand[i].GetComponent<DragableCard>().Uid == n)
+                if (List_CardsHand[i].GetComponent<DragableCard>().Uid == uid)
                 {
                     UnityEngine.Object.Destroy(List_CardsHand[i]);
                     List_CardsHand.Remove(List_CardsHand[i]);
