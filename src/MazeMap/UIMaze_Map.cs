@@ -84,7 +84,7 @@ namespace WELRINOR
             //创建区域的图片
             Image image = thisArea.GetComponent<Image>();
             //创建区域的位置
-            thisArea.GetComponent<UIMazeAreaItem>().areaItemMzaeTile = new MazeTile(mazeArea.Tile.X, mazeArea.Tile.Y);
+            thisArea.GetComponent<UIMazeAreaItem>().areaItemMazeTile = new MazeTile(mazeArea.Tile.X, mazeArea.Tile.Y);
             //按钮设置
             Button thisAreaButton = thisArea.GetComponent<Button>();
             if (mazeArea.AreaState == MazeAreaState.Disable || mazeArea.AreaState == MazeAreaState.Finish)

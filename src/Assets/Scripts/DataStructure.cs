@@ -34,7 +34,7 @@ namespace WELRINOR
         Chille,    //地图建筑
     }
     [Serializable]
-    public enum Enum_CardUpTyoe   //卡牌升级可选项
+    public enum Enum_CardUpType   //卡牌升级可选项
     {
         CardUp,
         CardRemove,
@@ -131,7 +131,7 @@ namespace WELRINOR
 
 
     [Serializable]
-    public enum Enum_CountNumMzae
+    public enum Enum_CountNumMaze
     {
         Monster_Num,
         Elite_Num,

@@ -43,7 +43,7 @@ namespace WELRINOR
     // 迷宫节点列表界面 行，列
     public MazeArea[][] Array_MazeArea = new MazeArea[7][];
 
-    public Dictionary<Enum_CountNumMzae, int> CountNumMaze = new Dictionary<Enum_CountNumMzae, int>();
+    public Dictionary<Enum_CountNumMaze, int> CountNumMaze = new Dictionary<Enum_CountNumMaze, int>();
 
     public MazeMapData()
     {
@@ -69,8 +69,7 @@ namespace WELRINOR
       MazeArea[][] mazeArea = new MazeArea[MapMaxRow][];
       for (int i = 0; i < MapMaxRow; i++)
       {
-        MazeArea[] col  = new MazeArea[MapMaxLayer];
-        mazeArea [i]= col;
+        mazeArea [i]= new MazeArea[MapMaxLayer];
       }
       //改单条链
       for (int i = 0; i < pathNum; i++)
@@ -192,12 +191,12 @@ namespace WELRINOR
       Maze_Cards = Game.C_RandSeed.RandomIniList(500);
       //获取宝物序列
       Maze_Treasure = Game.C_RandSeed.RandomIniList(100);
-      CountNumMaze.Add(Enum_CountNumMzae.Monster_Num,0);
-      CountNumMaze.Add(Enum_CountNumMzae.Elite_Num,0);
-      CountNumMaze.Add(Enum_CountNumMzae.Boss_Num,0);
-      CountNumMaze.Add(Enum_CountNumMzae.Maze_Evens_Num,0);
-      CountNumMaze.Add(Enum_CountNumMzae.Maze_Cards_Num,0);
-      CountNumMaze.Add(Enum_CountNumMzae.Maze_Treasure_Num,0);
+      CountNumMaze.Add(Enum_CountNumMaze.Monster_Num,0);
+      CountNumMaze.Add(Enum_CountNumMaze.Elite_Num,0);
+      CountNumMaze.Add(Enum_CountNumMaze.Boss_Num,0);
+      CountNumMaze.Add(Enum_CountNumMaze.Maze_Evens_Num,0);
+      CountNumMaze.Add(Enum_CountNumMaze.Maze_Cards_Num,0);
+      CountNumMaze.Add(Enum_CountNumMaze.Maze_Treasure_Num,0);
     }
 
     public void FinishMazeArea(MazeTile mazeTile)
@@ -239,26 +238,26 @@ namespace WELRINOR
     {
       Cfg_MazeArea cfgArea = Game.C_CfgData.DataCfg_MazeArea[mazeAreaId];
       int team = 0;
-      if (cfgArea.AreaType == 1)
+      if (cfgArea.AreaType == (int)MazeAreaType.Monster)
       {
-       int num = this.Monster_Normal[CountNumMaze[Enum_CountNumMzae.Monster_Num]];
+       int num = this.Monster_Normal[CountNumMaze[Enum_CountNumMaze.Monster_Num]];
       team = cfgArea.Teams[num % cfgArea.Teams.Length];
 
-        CountNumMaze[Enum_CountNumMzae.Monster_Num]++;
+        CountNumMaze[Enum_CountNumMaze.Monster_Num]++;
       }
-      if (cfgArea.AreaType == 2)
+      if (cfgArea.AreaType == (int)MazeAreaType.Elite)
       {
-        int num = this.Monster_Elite[CountNumMaze[Enum_CountNumMzae.Elite_Num]];
+        int num = this.Monster_Elite[CountNumMaze[Enum_CountNumMaze.Elite_Num]];
         team = cfgArea.Teams[num % cfgArea.Teams.Length];
 
-        CountNumMaze[Enum_CountNumMzae.Elite_Num]++;
+        CountNumMaze[Enum_CountNumMaze.Elite_Num]++;
       }
-      if (cfgArea.AreaType == 3)
+      if (cfgArea.AreaType == (int)MazeAreaType.Boss)
       {
-        int num = this.Monster_Boss[CountNumMaze[Enum_CountNumMzae.Boss_Num]];
+        int num = this.Monster_Boss[CountNumMaze[Enum_CountNumMaze.Boss_Num]];
         team = cfgArea.Teams[num % cfgArea.Teams.Length];
 
-        CountNumMaze[Enum_CountNumMzae.Boss_Num]++;
+        CountNumMaze[Enum_CountNumMaze.Boss_Num]++;
       }
       this.NowIntoTeam = team;
     }
@@ -288,9 +287,9 @@ namespace WELRINOR
       //未知事件
       if (mazeArea.AreaType == MazeAreaType.Unknown)
       {
-        int num = this.Maze_Even[CountNumMaze[Enum_CountNumMzae.Maze_Evens_Num]];
+        int num = this.Maze_Even[CountNumMaze[Enum_CountNumMaze.Maze_Evens_Num]];
         eventCfgId = eventCfgIds[num % eventCfgIds.Count] ;
-        CountNumMaze[Enum_CountNumMzae.Maze_Evens_Num]++;
+        CountNumMaze[Enum_CountNumMaze.Maze_Evens_Num]++;
       }
       
       return eventCfgId;
@@ -332,25 +331,25 @@ namespace WELRINOR
               {
                 break;
               }
-              int num = this.Maze_Cards[CountNumMaze[Enum_CountNumMzae.Maze_Cards_Num]];
-              int index = SelectCards[num % SelectCards.Count];
+              int num = this.Maze_Cards[CountNumMaze[Enum_CountNumMaze.Maze_Cards_Num]];
+              int cardCfgId = SelectCards[num % SelectCards.Count];
 
               SelectCards.RemoveAt(num % SelectCards.Count);
 
-            if (Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[(Enum_HeroMazeAtt)Game.C_CfgData.DataCfg_Card[index].Type] > 0)
+            if (Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[(Enum_HeroMazeAtt)Game.C_CfgData.DataCfg_Card[cardCfgId].Type] > 0)
             {
-              index += 20000;
+              cardCfgId += ConstPro.Card_Up_Change;
             }
 
               CardData cardData = new CardData()
               {
-                CardCfgId = index,
+                CardCfgId = cardCfgId,
                 CardId = Game.C_PlayerData.Hero.heroSaveData.m_CardCreatId++,
               };
 
               areaAward.Cards.Add(cardData);
 
-              CountNumMaze[Enum_CountNumMzae.Maze_Cards_Num]++;
+              CountNumMaze[Enum_CountNumMaze.Maze_Cards_Num]++;
           }
         }
       }
@@ -361,17 +360,17 @@ namespace WELRINOR
 
         for (int i = 0; i < TreaNum; i++)
         {
-          int num = this.Maze_Treasure[CountNumMaze[Enum_CountNumMzae.Maze_Treasure_Num]];
-          List<int> SelectCards = NowTrea(cfgArea.TreasureAward ,areaAward.Treasure ); 
-        if (SelectCards.Count >=1 )
+          int num = this.Maze_Treasure[CountNumMaze[Enum_CountNumMaze.Maze_Treasure_Num]];
+          List<int> SelectTreas = NowTrea(cfgArea.TreasureAward ,areaAward.Treasure ); 
+        if (SelectTreas.Count >=1 )
           {
-            areaAward.Treasure.Add(  SelectCards[num % SelectCards.Count]);
+            areaAward.Treasure.Add(  SelectTreas[num % SelectTreas.Count]);
           }else{
             areaAward.Treasure.Add( 999);
 
           }
 
-          CountNumMaze[Enum_CountNumMzae.Maze_Treasure_Num]++;
+          CountNumMaze[Enum_CountNumMaze.Maze_Treasure_Num]++;
         }
       }
       if (cfgArea.GoldAward[0] != 0 && Gold)

@@ -44,10 +44,10 @@ namespace WELRINOR
 					Cardsid++;
 				}
 				if (Game.C_PlayerData.Hero.heroSaveData.m_GameHeroLevel >= 7) {
-					int[] cardss = Game.C_CfgData.DataCfg_Setting [5000].ValArray;
-					for (int i = 0; i < cardss.Length; i++) {
+					int[] extraCards = Game.C_CfgData.DataCfg_Setting [5000].ValArray;
+					for (int i = 0; i < extraCards.Length; i++) {
 						CardData cardsData = new CardData ();
-						cardsData.CardCfgId = cardss [i];
+						cardsData.CardCfgId = extraCards [i];
 						cardsData.CardId = Cardsid;
 						Dic_CardsDeskData.Add (Cardsid, cardsData);
 						Cardsid++;

@@ -29,7 +29,7 @@ namespace WELRINOR
 			Tools.SavePersistentData ("SaveHero", heroSaveData);
 		}
 
-		public void IniPalyerHeroData (int heroId = 0, ulong seedShow = 0)
+		public void IniPlayerHeroData (int heroId = 0, ulong seedShow = 0)
 		{
 			if (Tools.ExistPersistentData ("SaveHero")) {//加载存档
 				heroSaveData = JsonConvert.DeserializeObject<HeroSaveData> (Tools.LoadPersistentData ("SaveHero"));
@@ -115,7 +115,7 @@ namespace WELRINOR
 				} 
 				int IdCards = BossCard [i];
 				if (Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt [(Enum_HeroMazeAtt)Game.C_CfgData.DataCfg_Card [IdCards].Type] > 0) {
-					IdCards = 20000 + IdCards;
+					IdCards = ConstPro.Card_Up_Change + IdCards;
 				}
 				List_BossCard.Add (IdCards);
 				List_BossCard.Add (IdCards);

@@ -7,14 +7,14 @@ namespace WELRINOR
 {
     public class UIMazeAreaItem : BaseUIItem
     {
-        public MazeTile areaItemMzaeTile;
+        public MazeTile areaItemMazeTile;
         public Transform finish;
 
         private void Awake()
         {
             RigisterBtnEvent(p =>
             {
-                C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("ClickArea", areaItemMzaeTile));
+                C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("ClickArea", areaItemMazeTile));
             });
         }
     }

@@ -36,29 +36,29 @@ namespace WELRINOR
 
         public void ShowItem(Award_item item, Transform parent)
         {
-            GameObject aa = null;
-            while (aa == null)
+            GameObject itemObj = null;
+            while (itemObj == null)
             {
-                aa = Game.C_Resource.LoadAsset("Item", false);
+                itemObj = Game.C_Resource.LoadAsset("Item", false);
             }
 
             item.icon = item.item_id + 10;
             if (!string.IsNullOrEmpty(item.name))
             {
-                aa.name = item.name;
+                itemObj.name = item.name;
             }
 
             Sprite sprite = Resources.Load<GameObject>("Atlas/Item/Item_" + item.icon).GetComponent<SpriteRenderer>().sprite;
-            aa.GetComponent<UnityEngine.UI.Image>().sprite = sprite;
+            itemObj.GetComponent<UnityEngine.UI.Image>().sprite = sprite;
             if (item.num == 0)
             {
-                aa.transform.Find("num").GetComponent<UnityEngine.UI.Text>().text = string.Empty;
+                itemObj.transform.Find("num").GetComponent<UnityEngine.UI.Text>().text = string.Empty;
             }
             else
             {
-                aa.transform.Find("num").GetComponent<UnityEngine.UI.Text>().text = item.num.ToString();
+                itemObj.transform.Find("num").GetComponent<UnityEngine.UI.Text>().text = item.num.ToString();
             }
-            aa.transform.SetParent(parent, false);
+            itemObj.transform.SetParent(parent, false);
         }
     }
 

@@ -29,11 +29,10 @@ namespace WELRINOR
             Game.C_PlayerData.Hero.SaveHeroSaveData(false);
             List_CityIsLand = new Dictionary<int, CityIsLand>();
             Dictionary<int, Cfg_Level> LevelCfg = Game.C_CfgData.DataCfg_Level;
-            Dictionary<int, List<int>> List = new Dictionary<int, List<int>>();
+            Dictionary<int, List<int>> Dic_LayerIsLand = new Dictionary<int, List<int>>();
             for (int i = 1; i <= 3; i++)
             {
                 List<int> List_Layer = new List<int>();
-                List<int> List_Rand = new List<int>();
                 List<int> List_IsLandIds = new List<int>();
                 foreach (var item in LevelCfg)
                 {
@@ -42,49 +41,49 @@ namespace WELRINOR
                         List_Layer.Add(item.Key);
                     }
                 }
-                List_Rand = Game.C_RandSeed.RandomList<int>(List_Layer);
+                List<int> List_Rand = Game.C_RandSeed.RandomList<int>(List_Layer);
 
                 List_IsLandIds.Add(List_Rand[0]);
-                List.Add(i,List_IsLandIds);
+                Dic_LayerIsLand.Add(i,List_IsLandIds);
             }
 
             for (int i = 1; i <= 3; i++)
             {
-                for (int j = 0; j < List[i].Count; j++)
+                for (int j = 0; j < Dic_LayerIsLand[i].Count; j++)
                 {
-                    CityIsLand m_cityislan = new CityIsLand();
-                    m_cityislan.IsLandId = List[i][j];
+                    CityIsLand cityIsLand = new CityIsLand();
+                    cityIsLand.IsLandId = Dic_LayerIsLand[i][j];
                     if (i == 1)//第一层解开
                     {
-                        m_cityislan.IsLandState = CityIsLandState.Activate;
+                        cityIsLand.IsLandState = CityIsLandState.Activate;
                     }
                     else
                     {
-                        m_cityislan.IsLandState = CityIsLandState.Normal;
+                        cityIsLand.IsLandState = CityIsLandState.Normal;
                     }
                     if (i < 3)//不是最后一层
                     {
-                        m_cityislan.OpenIsLand = List[i + 1];//解开下一层的岛屿
+                        cityIsLand.OpenIsLand = Dic_LayerIsLand[i + 1];//解开下一层的岛屿
                     }
                     else
                     {
-                        m_cityislan.OpenIsLand = new List<int>();
+                        cityIsLand.OpenIsLand = new List<int>();
                     }
-                    m_cityislan.ClosedIsLand = List[i];//已经解开的这一层岛屿
-                    m_cityislan.IniSeed = Game.C_RandSeed.UesSeed();
+                    cityIsLand.ClosedIsLand = Dic_LayerIsLand[i];//已经解开的这一层岛屿
+                    cityIsLand.IniSeed = Game.C_RandSeed.UesSeed();
 
-                    List_CityIsLand.Add(m_cityislan.IsLandId, m_cityislan);
+                    List_CityIsLand.Add(cityIsLand.IsLandId, cityIsLand);
                 }
             }
         }
         public void FinishCityIsLand(int isLandId)
         {
             List<int> Open = List_CityIsLand[isLandId].OpenIsLand;
-            List<int> Cloes = List_CityIsLand[isLandId].ClosedIsLand;
+            List<int> Closed = List_CityIsLand[isLandId].ClosedIsLand;
 
-            for (int i = 0; i < Cloes.Count; i++)
+            for (int i = 0; i < Closed.Count; i++)
             {
-                List_CityIsLand[Cloes[i]].IsLandState = CityIsLandState.Normal;
+                List_CityIsLand[Closed[i]].IsLandState = CityIsLandState.Normal;
 
             }
 

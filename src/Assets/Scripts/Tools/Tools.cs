@@ -114,7 +114,7 @@ namespace WELRINOR
                         Award_item newItem = new Award_item();
                         if (item.item_id == 9999)
                         {
-                            newItem = WightItem(item.num);
+                            newItem = WeightItem(item.num);
                         }
                         else
                         {
@@ -127,15 +127,13 @@ namespace WELRINOR
             }
             else
             {
-                Award_item newItem = new Award_item();
-                newItem = WightItem(id);
-                result.Add(newItem);
+                result.Add(WeightItem(id));
             }
             return result;
         }
 
         //按权重抽取物品
-        private static Award_item WightItem(int id)
+        private static Award_item WeightItem(int id)
         {
             Awarddata award = GetAwarddata(id);
             int rand = Random.Range(0, 10000);
@@ -146,7 +144,7 @@ namespace WELRINOR
                 {
                     if (item.item_id == 9999)
                     {
-                        return WightItem(item.num);
+                        return WeightItem(item.num);
                     }
                     Award_item newItem = new Award_item();
                     newItem.item_id = item.item_id;

@@ -22,7 +22,7 @@ namespace WELRINOR
             retGame.name = "btn_Return";
             RigisterButtonObjectEvent("btn_Return", p =>
             {
-                Game.C_PlayerData.Hero.IniPalyerHeroData(0,0);
+                Game.C_PlayerData.Hero.IniPlayerHeroData(0,0);
                 Game.C_PlayerData.Desk.IniCardsDeskData();
                 Game.C_PlayerData.Trea.IniTreaDeskData();
                 if (Game.C_PlayerData.Maze.mazeMapData.NowIntoTeam != 0)

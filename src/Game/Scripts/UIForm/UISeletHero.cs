@@ -47,7 +47,7 @@ namespace WELRINOR
                 Game.C_PlayerData.Desk.DeleteDeskData();
                 Game.C_PlayerData.Trea.DeleteTreaData();
 
-                Game.C_PlayerData.Hero.IniPalyerHeroData(SeletHeroId,seedShow);
+                Game.C_PlayerData.Hero.IniPlayerHeroData(SeletHeroId,seedShow);
                 Game.C_PlayerData.Hero.heroSaveData.m_GameHeroLevel = GameHeroLeve;
 
                 Game.C_PlayerData.Desk.IniCardsDeskData();
@@ -192,16 +192,15 @@ namespace WELRINOR
         {
             for (int i = 0; i < HeroBG.transform.childCount; i++)
             {
-                GameObject gg;
-                gg = HeroBG.transform.GetChild(i).gameObject;
-                GameObject.Destroy(gg);
+                GameObject childObj = HeroBG.transform.GetChild(i).gameObject;
+                GameObject.Destroy(childObj);
             }
 
-            Transform his = Instantiate(HeroPrefab[SeletHeroId]);
-            his.SetParent(HeroBG);
-            his.transform.localPosition = Vector3.zero;
-            his.transform.eulerAngles = new Vector3(0, 180, 0);
-            his.transform.localScale = Vector3.one;
+            Transform heroModel = Instantiate(HeroPrefab[SeletHeroId]);
+            heroModel.SetParent(HeroBG);
+            heroModel.transform.localPosition = Vector3.zero;
+            heroModel.transform.eulerAngles = new Vector3(0, 180, 0);
+            heroModel.transform.localScale = Vector3.one;
             if (Game.C_PlayerData.Play.playSaveData.HeroGameLevel[SeletHeroId] >= 1)
             {
                 UpLevel.gameObject.SetActive(true);
