@@ -125,10 +125,10 @@ namespace WELRINOR
 
 
         #region 刷新
-        private void UpdataMazeEven(int DialogueId)
+        private void UpdataMazeEven(int evenId)
         {
-            Cfg_MazeEven cfg = Game.C_CfgData.DataCfg_MazeEven[DialogueId];
-            MazeEvenId = DialogueId;
+            Cfg_MazeEven cfg = Game.C_CfgData.DataCfg_MazeEven[evenId];
+            MazeEvenId = evenId;
             if (cfg.Icon < 0)
             {
                 Bg.sprite = Resources.Load<GameObject>("IconSprite/MazeEven_" + -cfg.Icon).GetComponent<SpriteRenderer>().sprite;

@@ -15,8 +15,7 @@ namespace WELRINOR
 
         public void C_ShowAchieveItem(int id)
         {
-            Sprite Icon = Resources.Load<GameObject>("IconSprite/Card_" + Game.C_CfgData.DataCfg_Achieve[id].Icon).GetComponent<SpriteRenderer>().sprite;
-            CardImgae.sprite = Icon;
+            CardImgae.sprite = Resources.Load<GameObject>("IconSprite/Card_" + Game.C_CfgData.DataCfg_Achieve[id].Icon).GetComponent<SpriteRenderer>().sprite;
             Game.C_Localization.BulitText(Name, Game.C_CfgData.DataCfg_Achieve[id].Name);
         }
 

@@ -340,8 +340,7 @@ namespace WELRINOR
         {
             CardData _upCard = carddata;
             CardData _card = new CardData();
-            _card = new CardData();
-            _card.CardCfgId = _upCard.CardCfgId + 20000;
+            _card.CardCfgId = _upCard.CardCfgId + ConstPro.Card_Up_Change;
             _card.CardId = _upCard.CardId;
             _card.Frist = _upCard.Frist;
             _card.Bless =_upCard.Bless;
@@ -358,7 +357,7 @@ namespace WELRINOR
                 {
                     if (Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]].CardCfgId != id)
                     {
-                        if (Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]].CardCfgId != id + 20000)
+                        if (Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]].CardCfgId != id + ConstPro.Card_Up_Change)
                         {
                             continue;
                         }
@@ -368,10 +367,8 @@ namespace WELRINOR
                 {
                     continue;
                 }
-                CardData _upCard;
-                _upCard = new CardData();
-                _upCard = Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]];
-                _upCard.CardCfgId += 20000;
+                CardData _upCard = Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]];
+                _upCard.CardCfgId += ConstPro.Card_Up_Change;
                 Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]] = _upCard;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", _upCard));
             }
@@ -389,7 +386,7 @@ namespace WELRINOR
                 {
                     if (Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]].CardCfgId != id)
                     {
-                        if (Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]].CardCfgId != id + 20000)
+                        if (Game.C_PlayerData.Desk.Dic_CardsDeskData[_l_Cards[i]].CardCfgId != id + ConstPro.Card_Up_Change)
                         {
                             continue;
                         }

@@ -20,10 +20,10 @@ namespace WELRINOR
             ball.transform.SetParent(Item, false);
             ball.transform.localPosition = start;
 
-            TrailRenderer Traile = ball.GetComponent<TrailRenderer>();
-            if (Traile != null)
+            TrailRenderer Trail = ball.GetComponent<TrailRenderer>();
+            if (Trail != null)
             {
-                Traile.Clear();
+                Trail.Clear();
             }
 
             GameObject.Destroy(ball,time);

@@ -88,19 +88,19 @@ namespace WELRINOR
                 tran.SetParent(CardPanel);
                 tran.transform.localScale = Vector3.one;
 
-                int realCarId;
+                int realCardId;
                 
                 if (Game.C_CfgData.DataCfg_Card[data.CardCfgId].UpCard == 1)
                 {
-                    realCarId = data.CardCfgId - 20000;
+                    realCardId = data.CardCfgId - ConstPro.Card_Up_Change;
                 }
                 else
                 {
-                    realCarId = data.CardCfgId;
+                    realCardId = data.CardCfgId;
                 }
                 
-                if (Game.C_CfgData.DataCfg_Card[realCarId].Lock == 1 &&
-                    !Game.C_PlayerData.Play.playSaveData.UnLockCard.Contains(realCarId))
+                if (Game.C_CfgData.DataCfg_Card[realCardId].Lock == 1 &&
+                    !Game.C_PlayerData.Play.playSaveData.UnLockCard.Contains(realCardId))
                 {
                     Lock = true;
                 }

@@ -10,7 +10,7 @@ namespace WELRINOR
         public Transform CardPrefab;
         public Transform CardPanel;
         public Transform ScrollPanel;
-        int showCardSetId = 12001;
+        int showTreaSetId = 12001;
         private void Awake()
         {
             CurrentUIType.UIForms_Type = UIFormType.Fixed;
@@ -24,49 +24,48 @@ namespace WELRINOR
             });
             RigisterButtonObjectEvent("Btn_Class1", p =>
             {
-                showCardSetId = 12001;
-                showCards();
+                showTreaSetId = 12001;
+                showTreas();
             });
             RigisterButtonObjectEvent("Btn_Class2", p =>
             {
-                showCardSetId = 12002;
-                showCards();
+                showTreaSetId = 12002;
+                showTreas();
             });
             RigisterButtonObjectEvent("Btn_Class3", p =>
             {
-                showCardSetId = 12003;
-                showCards();
+                showTreaSetId = 12003;
+                showTreas();
             });
             RigisterButtonObjectEvent("Btn_Class4", p =>
             {
-                showCardSetId = 12004;
-                showCards();
+                showTreaSetId = 12004;
+                showTreas();
             });
             RigisterButtonObjectEvent("Btn_ClassOther", p =>
             {
-                showCardSetId = 12005;
-                showCards();
+                showTreaSetId = 12005;
+                showTreas();
             });
         }
         private void OnEnable()
         {
-            showCards();
+            showTreas();
         }
 
-        private void showCards()
+        private void showTreas()
         {
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
-                GameObject gg;
-                gg = CardPanel.transform.GetChild(i).gameObject;
-                GameObject.Destroy(gg);
+                GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                GameObject.Destroy(childObj);
             }
 
-            int showLen = Game.C_CfgData.DataCfg_Setting[showCardSetId].ValArray.Length;
+            int showLen = Game.C_CfgData.DataCfg_Setting[showTreaSetId].ValArray.Length;
             int getOverCount = Mathf.Max((showLen / 5) - 1, 0);
             int yVal = getOverCount * -280;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, yVal);
-            foreach (var item in Game.C_CfgData.DataCfg_Setting[showCardSetId].ValArray)
+            foreach (var item in Game.C_CfgData.DataCfg_Setting[showTreaSetId].ValArray)
             {
                 Transform card = Instantiate(CardPrefab);
                 card.SetParent(CardPanel);

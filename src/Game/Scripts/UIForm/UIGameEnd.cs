@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -14,7 +15,7 @@ namespace WELRINOR
         public Transform ScorePrefab;
         public Transform ScorePanel;
         public Transform ScoreSum;
-        private System.Collections.Generic.List<WELRINOR.ScoreData> scoreData;
+        private List<ScoreData> scoreData;
         private ExpData expData;
 
         public Transform expPlane;
@@ -74,12 +75,12 @@ namespace WELRINOR
                 if (p.Key == "GameEndWin")
                 {
                     Game.C_Localization.BulitText(EndTile, 404);
-                    scoreData = (System.Collections.Generic.List<WELRINOR.ScoreData>)p.Values;
+                    scoreData = (List<ScoreData>)p.Values;
                 }
                 if (p.Key == "GameEndLose")
                 {
                     Game.C_Localization.BulitText(EndTile, 400);
-                    scoreData = (System.Collections.Generic.List<WELRINOR.ScoreData>)p.Values;
+                    scoreData = (List<ScoreData>)p.Values;
                 }
                 
                 if (p.Key == "TreaLockAward")
@@ -89,14 +90,14 @@ namespace WELRINOR
                 }
                 if (p.Key == "HeroExp")
                 {
-                    expData = (WELRINOR.ExpData)p.Values; 
+                    expData = (ExpData)p.Values; 
                 }
             });
         }
         
         void Start()
         {
-            Btn_Get.onClick.AddListener(colsedAward);
+            Btn_Get.onClick.AddListener(closedAward);
         }
 
         void Update()
@@ -130,7 +131,7 @@ namespace WELRINOR
             }
         }
 
-        private void colsedAward()
+        private void closedAward()
         {
             expAnim = true;
             AwardPlane.gameObject.SetActive(false);
@@ -194,11 +195,10 @@ namespace WELRINOR
             ScoreSum.GetComponent<Text>().text = ((int) (score * (1f + rare/100f))).ToString();
         }
 
-        private void CreatExp(int exp)
+        private void CreatExp(int heroexp)
         {
             int[] levelarray = Game.C_CfgData.DataCfg_Setting[10000].ValArray;
 
-            int heroexp = exp;
             int level = -1;
 
             for (int r = 0; r < levelarray.Length; r++)
@@ -219,23 +219,23 @@ namespace WELRINOR
             }
             else
             {
-                int exptemp1 = 0;
-                int exptemp2 = 0;
+                int maxVal = 0;
+                int nowVal = 0;
                 if (level == -1)
                 {
-                    exptemp1 = levelarray[level + 1];
-                    exptemp2 = heroexp;
+                    maxVal = levelarray[level + 1];
+                    nowVal = heroexp;
                     expAnimLast = 0;
                 }
                 else
                 {
-                    exptemp1 = levelarray[level + 1] - levelarray[level];
-                    exptemp2 = heroexp - levelarray[level];
+                    maxVal = levelarray[level + 1] - levelarray[level];
+                    nowVal = heroexp - levelarray[level];
                     expAnimLast = levelarray[level];
                 }
 
-                Exp.text = exptemp2 + "/" + exptemp1;
-                ExpSlider.value = exptemp2 * 1.0f / exptemp1;
+                Exp.text = nowVal + "/" + maxVal;
+                ExpSlider.value = nowVal * 1.0f / maxVal;
                  expAnimVal = heroexp;
                 expAnimMax = levelarray[level + 1];
             }

@@ -49,9 +49,8 @@ namespace WELRINOR
            
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
-                GameObject gg;
-                gg = CardPanel.transform.GetChild(i).gameObject;
-                GameObject.Destroy(gg);
+                GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                GameObject.Destroy(childObj);
             }
 
             int countLen = logRecordData.Dic_CardsDeskData.Count;
@@ -81,9 +80,8 @@ namespace WELRINOR
 
             for (int i = 0; i < TreaPanel.transform.childCount; i++)
             {
-                GameObject gg;
-                gg = TreaPanel.transform.GetChild(i).gameObject;
-                GameObject.Destroy(gg);
+                GameObject childObj = TreaPanel.transform.GetChild(i).gameObject;
+                GameObject.Destroy(childObj);
             }
 
             foreach (var item in logRecordData.Dic_TreasureDeskData)
@@ -100,9 +98,8 @@ namespace WELRINOR
 
             for (int i = 0; i < LogsPanel.transform.childCount; i++)
             {
-                GameObject gg;
-                gg = LogsPanel.transform.GetChild(i).gameObject;
-                GameObject.Destroy(gg);
+                GameObject childObj = LogsPanel.transform.GetChild(i).gameObject;
+                GameObject.Destroy(childObj);
             }
 
             Transform log = Instantiate(LogsPrefab);

@@ -44,9 +44,8 @@ namespace WELRINOR
         {
             for (int i = 0; i < LogsPanel.transform.childCount; i++)
             {
-                GameObject gg;
-                gg = LogsPanel.transform.GetChild(i).gameObject;
-                GameObject.Destroy(gg);
+                GameObject childObj = LogsPanel.transform.GetChild(i).gameObject;
+                GameObject.Destroy(childObj);
             }
 
             int getOverCount = Mathf.Max((Game.C_PlayerData.Logs.List_LogRecordData.Count - 5), 0);
@@ -77,9 +76,8 @@ namespace WELRINOR
         {
             for (int i = 0; i < LogsPanel.transform.childCount; i++)
             {
-                GameObject gg;
-                gg = LogsPanel.transform.GetChild(i).gameObject;
-                GameObject.Destroy(gg);
+                GameObject childObj = LogsPanel.transform.GetChild(i).gameObject;
+                GameObject.Destroy(childObj);
             }
 
             int getOverCount = Mathf.Max((Game.C_CfgData.DataCfg_Achieve.Count - 5), 0);
@@ -93,14 +91,14 @@ namespace WELRINOR
                 Achieve.SetParent(LogsPanel);
                 Achieve.transform.localScale = Vector3.one;
 
-                bool lockType = false;
+                bool unLock = false;
                 if (Game.C_PlayerData.Play.playSaveData.UnLockAchieve.Contains(item.Key) == true)
                 {
-                    lockType = true;
+                    unLock = true;
                     Achieve.SetAsFirstSibling();
                 }
 
-                Achieve.GetComponent<AchieveRecordItem>().C_ShowAchieveItem(item.Key, lockType);
+                Achieve.GetComponent<AchieveRecordItem>().C_ShowAchieveItem(item.Key, unLock);
             }
         }
 

@@ -65,8 +65,8 @@ namespace WELRINOR
                     
                     
                     
-                    GameObject daleObj = CardPanel.transform.GetChild(i).gameObject;
-                    Destroy(daleObj);
+                    GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                    Destroy(childObj);
                 }
                 Btn_OK.gameObject.SetActive(true);
 
@@ -85,11 +85,11 @@ namespace WELRINOR
                     Transform item2 = Instantiate(CardPrefab);
                     item2.SetParent(CardPanel);
                     item2.transform.localScale = new Vector3(2f, 2f, 2f);
-                    CardData temcarData = new CardData();
-                    temcarData.CardCfgId = cardData.CardCfgId+20000;
-                    temcarData.Frist = cardData.Frist;
-                    temcarData.Bless = cardData.Bless;
-                    item2.GetComponent<CardItem>().C_ShowCardItem(temcarData, false, true);
+                    CardData upCardData = new CardData();
+                    upCardData.CardCfgId = cardData.CardCfgId+ConstPro.Card_Up_Change;
+                    upCardData.Frist = cardData.Frist;
+                    upCardData.Bless = cardData.Bless;
+                    item2.GetComponent<CardItem>().C_ShowCardItem(upCardData, false, true);
                 }
 
                 if (p.Key == "CardRemoveShow")
@@ -140,10 +140,10 @@ namespace WELRINOR
                     Transform item2 = Instantiate(CardPrefab);
                     item2.SetParent(CardPanel);
                     item2.transform.localScale = new Vector3(2f, 2f, 2f);
-                    CardData temcarData = new CardData();
-                    temcarData.CardCfgId = cardData.CardCfgId;
+                    CardData changeCardData = new CardData();
+                    changeCardData.CardCfgId = cardData.CardCfgId;
                     item2.gameObject.AddComponent<ChangeCardShow>();
-                    item2.GetComponent<CardItem>().C_ShowCardItem(temcarData, false);
+                    item2.GetComponent<CardItem>().C_ShowCardItem(changeCardData, false);
                 }
 
                 if (p.Key == "CardCopyShow")

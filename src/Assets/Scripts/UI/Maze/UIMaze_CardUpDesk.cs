@@ -124,8 +124,8 @@ namespace WELRINOR
             int cardNumber = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
-                GameObject daleObj = CardPanel.transform.GetChild(i).gameObject;
-                Destroy(daleObj);
+                GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                Destroy(childObj);
             }
 
             foreach (var item in C_PlayerData.Desk.Dic_CardsDeskData)
@@ -143,13 +143,13 @@ namespace WELRINOR
                 }
 
                 cardNumber++;
-                Transform test = Instantiate(CardPrefab);
-                test.SetParent(CardPanel);
-                test.transform.localScale = Vector3.one;
+                Transform cardItem = Instantiate(CardPrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
                 
-                test.gameObject.AddComponent<TouchCardUp>();
+                cardItem.gameObject.AddComponent<TouchCardUp>();
                 
-                test.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
             }
 
             if (cardNumber == 0)
@@ -172,8 +172,8 @@ namespace WELRINOR
             int cardNumber = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
-                GameObject daleObj = CardPanel.transform.GetChild(i).gameObject;
-                Destroy(daleObj);
+                GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                Destroy(childObj);
             }
 
             foreach (var item in C_PlayerData.Desk.Dic_CardsDeskData)
@@ -183,13 +183,13 @@ namespace WELRINOR
                 Cfg_Card card = C_CfgData.DataCfg_Card[tempData.CardCfgId];
 
                 cardNumber++;
-                Transform test = Instantiate(CardPrefab);
-                test.SetParent(CardPanel);
-                test.transform.localScale = Vector3.one;
+                Transform cardItem = Instantiate(CardPrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
                 
-                test.gameObject.AddComponent<TouchCardChange>();
+                cardItem.gameObject.AddComponent<TouchCardChange>();
                 
-                test.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
             }
 
             if (cardNumber == 0)
@@ -212,8 +212,8 @@ namespace WELRINOR
             int cardNumber = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
-                GameObject daleObj = CardPanel.transform.GetChild(i).gameObject;
-                Destroy(daleObj);
+                GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                Destroy(childObj);
             }
 
             foreach (var item in C_PlayerData.Desk.Dic_CardsDeskData)
@@ -230,13 +230,13 @@ namespace WELRINOR
                     continue;
                 }
                 cardNumber++;
-                Transform test = Instantiate(CardPrefab);
-                test.SetParent(CardPanel);
-                test.transform.localScale = Vector3.one;
+                Transform cardItem = Instantiate(CardPrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
                 
-                test.gameObject.AddComponent<TouchCardFrist>().type =FristType;
+                cardItem.gameObject.AddComponent<TouchCardFrist>().type =FristType;
                 
-                test.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
             }
 
             if (cardNumber == 0)
@@ -260,8 +260,8 @@ namespace WELRINOR
             int cardNumber = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
-                GameObject daleObj = CardPanel.transform.GetChild(i).gameObject;
-                Destroy(daleObj);
+                GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                Destroy(childObj);
             }
 
             foreach (var item in C_PlayerData.Desk.Dic_CardsDeskData)
@@ -271,12 +271,12 @@ namespace WELRINOR
                 Cfg_Card card = C_CfgData.DataCfg_Card[tempData.CardCfgId];
 
                 cardNumber++;
-                Transform test = Instantiate(CardRemovePrefab);
-                test.SetParent(CardPanel);
-                test.transform.localScale = Vector3.one;
-                test.gameObject.AddComponent<TouchCardRemove>();
+                Transform cardItem = Instantiate(CardRemovePrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
+                cardItem.gameObject.AddComponent<TouchCardRemove>();
                 
-                test.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
             }
 
             if (cardNumber == 0)
@@ -300,8 +300,8 @@ namespace WELRINOR
             int cardNumber = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
-                GameObject daleObj = CardPanel.transform.GetChild(i).gameObject;
-                Destroy(daleObj);
+                GameObject childObj = CardPanel.transform.GetChild(i).gameObject;
+                Destroy(childObj);
             }
 
             foreach (var item in C_PlayerData.Desk.Dic_CardsDeskData)
@@ -311,13 +311,13 @@ namespace WELRINOR
                 Cfg_Card card = C_CfgData.DataCfg_Card[tempData.CardCfgId];
 
                 cardNumber++;
-                Transform test = Instantiate(CardRemovePrefab);
-                test.SetParent(CardPanel);
-                test.transform.localScale = Vector3.one;
+                Transform cardItem = Instantiate(CardRemovePrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
                 
-                test.gameObject.AddComponent<TouchCardCopy>();
+                cardItem.gameObject.AddComponent<TouchCardCopy>();
                 
-                test.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(tempData, false);
             }
 
             if (cardNumber == 0)

@@ -48,7 +48,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("Btn_UPCard", p =>
             {
                 C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(0.ToString(), 0));
+                C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.UpCard).ToString(), 0));
             });
 
             RigisterButtonObjectEvent("Btn_GetTreasure", p =>
@@ -98,7 +98,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("Btn_RemoveCard", p =>
             {
                 C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(1.ToString(), 0));
+                C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.DeleteCard).ToString(), 0));
             });
 
 

@@ -33,7 +33,7 @@ namespace WELRINOR
                 if (C_PlayerData.Hero.heroSaveData.m_HeroGold >= RemovePrice)
                 {
                     C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                    C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(1.ToString(), 0));
+                    C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.DeleteCard).ToString(), 0));
                 }
                 else
                 {
@@ -46,7 +46,7 @@ namespace WELRINOR
                 if (C_PlayerData.Hero.heroSaveData.m_HeroGold >= ChangePrice)
                 {
                     C_UI.ShowUIForms("UIMaze_CardUpDesk");
-                    C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(3.ToString(), 0));
+                    C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk, new KeyValuesUpdate(((int)Enum_CardUpDeskType.ChangeCardOne).ToString(), 0));
                 }
                 else
                 {

@@ -112,14 +112,14 @@ namespace WELRINOR
                 }
             });
         }
-        void ShowDialogue(int DialogueData)
+        void ShowDialogue(int textId)
         {
             Transform Dialogue = Instantiate(DialoguePrefab);
             Dialogue.SetParent(this.transform);
             Dialogue.transform.localScale = Vector3.one;
             Dialogue.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 150f);
             Game.C_Localization.BulitText(Dialogue.Find("Name").GetComponent<Text>(), 800);
-            Game.C_Localization.BulitText(Dialogue.Find("Des").GetComponent<Text>(), DialogueData);
+            Game.C_Localization.BulitText(Dialogue.Find("Des").GetComponent<Text>(), textId);
             Destroy(Dialogue.gameObject, 4f);
         }
     }

@@ -8,8 +8,7 @@ namespace WELRINOR
         float showtime = 0.1f;
         void Update()
         {
-            float t = Time.deltaTime;
-            showtime -= t;
+            showtime -= Time.deltaTime;
             if (showtime > 0)
                 return;
             showtime = 0.1f;
@@ -18,11 +17,11 @@ namespace WELRINOR
         void Start()
         {
             Cfg_MazeArea maze = Game.C_CfgData.DataCfg_MazeArea[Game.C_PlayerData.Maze.mazeMapData.NowIntoArea.AreaId];
-            int class1 = Game.C_CfgData.DataCfg_Hero[Game.C_PlayerData.Hero.heroSaveData.m_HeroId].Class;
+            int heroClass = Game.C_CfgData.DataCfg_Hero[Game.C_PlayerData.Hero.heroSaveData.m_HeroId].Class;
             for (int i = 0; i < maze.CardsAward.Length; i++)
             {
                 var card = Game.C_CfgData.DataCfg_Card[maze.CardsAward[i]];
-                if (card.Class != 0 && class1 != card.Class)
+                if (card.Class != 0 && heroClass != card.Class)
                     continue;
                 if (card.Lock==1&&!Game.C_PlayerData.Play.playSaveData.UnLockCard.Contains(maze.CardsAward[i]))
                     continue;

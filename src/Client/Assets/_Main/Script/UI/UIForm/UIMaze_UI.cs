@@ -27,7 +27,7 @@ namespace WELRINOR
         public Transform TextPrefab;
 
         private float showtime =0.3f;
-        List<Showdata> showId = new List<Showdata>();
+        List<Showdata> showList = new List<Showdata>();
 
         /// <summary>
         /// 初始化UI
@@ -72,7 +72,7 @@ namespace WELRINOR
                     Showdata showdata = new Showdata();
                     showdata.data = (CardData)p.Values;
                     showdata.type = 1;
-                    showId.Add(showdata);
+                    showList.Add(showdata);
                 }
                 if (p.Key == "CardBlessShow")
                 {
@@ -83,21 +83,21 @@ namespace WELRINOR
                     Showdata showdata = new Showdata();
                     showdata.data = (CardData)p.Values;
                     showdata.type = 2;
-                    showId.Add(showdata);
+                    showList.Add(showdata);
                 }
                 if (p.Key == "CardFrist")
                 {
                     Showdata showdata = new Showdata();
                     showdata.data = (CardData)p.Values;
                     showdata.type = 3;
-                    showId.Add(showdata);
+                    showList.Add(showdata);
                 }
                 if (p.Key == "CardChange")
                 {
                     Showdata showdata = new Showdata();
                     showdata.data = (CardData)p.Values;
                     showdata.type = 4;
-                    showId.Add(showdata);
+                    showList.Add(showdata);
                 }
                 if (p.Key == "ShowText")
                 {
@@ -105,7 +105,7 @@ namespace WELRINOR
                     showdata.data = new CardData();
                     showdata.data.CardCfgId = (int)p.Values;
                     showdata.type = 5;
-                    showId.Add(showdata);
+                    showList.Add(showdata);
                 }
                 if (p.Key == "TreaAward")
                 {
@@ -113,7 +113,7 @@ namespace WELRINOR
                     showdata.data = new CardData();
                     showdata.data.CardCfgId = (int)p.Values;
                     showdata.type = 6;
-                    showId.Add(showdata);
+                    showList.Add(showdata);
                 }
             });
 
@@ -129,20 +129,19 @@ namespace WELRINOR
 
         void Update()
         {
-            if (showId.Count==0)
+            if (showList.Count==0)
             {
                 return;
             }
 
-            float dT = Time.deltaTime;
-            showtime -= dT;
+            showtime -= Time.deltaTime;
             if (showtime > 0)
             {
                 return;
             }
             showtime = 0.3f;
 
-            Showdata showdata= showId[showId.Count-1];
+            Showdata showdata= showList[showList.Count-1];
 
             switch (showdata.type)
             {
@@ -172,7 +171,7 @@ namespace WELRINOR
                 default:
                     break;
             }
-            showId.RemoveAt(showId.Count - 1);
+            showList.RemoveAt(showList.Count - 1);
         }
               
         void GoldUpData()
@@ -209,20 +208,20 @@ namespace WELRINOR
 
         void CardBlessShow(CardData cardData)
         {
-            CardData cardData1 = new CardData();
-            CardData cardData2 = new CardData();
-            cardData1.CardCfgId =  cardData.CardCfgId;
-            cardData2.CardCfgId = cardData.Bless;
+            CardData baseCardData = new CardData();
+            CardData blessCardData = new CardData();
+            baseCardData.CardCfgId =  cardData.CardCfgId;
+            blessCardData.CardCfgId = cardData.Bless;
  
             Transform Card1 = Instantiate(Card);
             Card1.SetParent(transform);
             Card1.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-            Card1.GetComponent<CardItem>().C_ShowCardItem(cardData2);
+            Card1.GetComponent<CardItem>().C_ShowCardItem(blessCardData);
           
             Transform Card2 = Instantiate(Card);
             Card2.SetParent(transform);
             Card2.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-            Card2.GetComponent<CardItem>().C_ShowCardItem(cardData1);
+            Card2.GetComponent<CardItem>().C_ShowCardItem(baseCardData);
 
 
             Card1.GetComponent<RectTransform>().anchoredPosition = new Vector3(-300, 0, 0);
