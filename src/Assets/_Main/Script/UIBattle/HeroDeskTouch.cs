@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace WELRINOR
 {
 	public class HeroDeskTouch : MonoBehaviour, IPointerExitHandler, IPointerEnterHandler {
-		public int palyerId;
+		public int playerId;
 		public Transform Pland;
 		public Text deskCount;
 		public Text Att_1;
@@ -20,11 +20,11 @@ namespace WELRINOR
 				return;
 			}
 			Pland.gameObject.SetActive (true);
-			deskCount.text = Game.C_TempData.Battle.List_Player [palyerId].M_List_Cards_Desk.Count.ToString();
-			Att_1.text = Game.C_TempData.Battle.List_Player [palyerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Attack].ToString();
-			Att_2.text = Game.C_TempData.Battle.List_Player [palyerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Defend].ToString();
-			Att_3.text = Game.C_TempData.Battle.List_Player [palyerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Power].ToString();
-			Att_4.text = Game.C_TempData.Battle.List_Player [palyerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Defence_Magic].ToString();
+			deskCount.text = Game.C_TempData.Battle.List_Player [playerId].M_List_Cards_Desk.Count.ToString();
+			Att_1.text = Game.C_TempData.Battle.List_Player [playerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Attack].ToString();
+			Att_2.text = Game.C_TempData.Battle.List_Player [playerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Defend].ToString();
+			Att_3.text = Game.C_TempData.Battle.List_Player [playerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Power].ToString();
+			Att_4.text = Game.C_TempData.Battle.List_Player [playerId].M_Dic_AttBatle[Enum_HeroBattleAtt.Defence_Magic].ToString();
 		}
 
 		public void OnPointerExit(PointerEventData eventData)

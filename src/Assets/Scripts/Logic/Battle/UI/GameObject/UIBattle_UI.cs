@@ -45,8 +45,8 @@ namespace WELRINOR
             });
             UnityHelps.FindTheChild(gameObject, "btn_Win").SetParent(TextBtn);
             UnityHelps.FindTheChild(gameObject, "btn_Lose").SetParent(TextBtn);
-            UnityHelps.FindTheChild(gameObject, "HeroDesk").GetComponent<HeroDeskTouch>().palyerId = 1;
-            UnityHelps.FindTheChild(gameObject, "MonsterDesk").GetComponent<HeroDeskTouch>().palyerId = 0;
+            UnityHelps.FindTheChild(gameObject, "HeroDesk").GetComponent<HeroDeskTouch>().playerId = 1;
+            UnityHelps.FindTheChild(gameObject, "MonsterDesk").GetComponent<HeroDeskTouch>().playerId = 0;
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.TreaShow, (p) =>
             {
                 if (p.Key == "Create")
